@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class FireDragon : MonoBehaviour
+{
+	[SerializeField] private ParticleSystem psFire;
+	[SerializeField] private ParticleSystem psSmoke;
+
+	private void OnEnable()
+	{
+		Animator component = GetComponent<Animator>();
+		// Hands the particle systems to every DragonFireBehaviour on the animator, which can only
+		// reach them this way.
+		foreach (DragonFireBehaviour fireBehaviour in component.GetBehaviours<DragonFireBehaviour>())
+		{
+			fireBehaviour.PsFire = psFire;
+			fireBehaviour.PsSmoke = psSmoke;
+			psFire.Stop();
+			psSmoke.Stop();
+		}
+	}
+}

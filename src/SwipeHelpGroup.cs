@@ -1,0 +1,9 @@
+using UI;
+using UnityEngine;
+
+/// <summary>
+/// Swipe hints use the base fade behaviour unchanged.
+/// </summary>
+public class SwipeHelpGroup : HelpGroup
+{
+}
