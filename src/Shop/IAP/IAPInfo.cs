@@ -4,20 +4,6 @@ using System;
 namespace Shop.IAP {
 
 	/// <summary>
-	/// Result of a purchase attempt
-	/// </summary>
-	public class PurchaseStatus
-	{
-		public bool Success;
-		public IAPInfo IAP;
-		
-		public PurchaseStatus(bool success, IAPInfo iap) {
-			this.Success = success;
-			this.IAP = iap;
-		}
-	}
-
-	/// <summary>
 	/// Model of IAP
 	/// </summary>
 	public class IAPInfo {
