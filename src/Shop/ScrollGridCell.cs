@@ -7,6 +7,8 @@
  */
 using UnityEngine;
 using Shop.IAP;
+using ItemInfo = Shop.Shop.ItemInfo;
+using Item = Shop.Shop.Item;
 
 namespace Shop
 {

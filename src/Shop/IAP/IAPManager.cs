@@ -9,6 +9,7 @@
  */
 using System.Collections.Generic;
 using System;
+using ItemInfo = Shop.Shop.ItemInfo;
 
 namespace Shop.IAP
 {
