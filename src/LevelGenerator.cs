@@ -19,7 +19,7 @@ public class LevelGenerator : MonoBehaviour
         _info = null;
         // Starts at -1 so the first GetNextSegment returns index 0.
         _indexSegment = -1;
-        if (GameEditorController.TypeWorld == TypeWorld.WorldBattle)
+        if (GameEditorController.TypeWorld == GameEditorController.WorldType.Segment)
         {
             _segmentsWithCards = new List<SegmetWithCard>(1);
             CardInfo tempCard = new CardInfo(CardInfo.DifficultyCardType.Midcore, 0, 0, 0, new SegmentInfo.DifficultySegmentType[1], 1, 1, 1, 0, 0);
