@@ -23,7 +23,7 @@ public class HelpContainer : LifeCycleContainer
     {
         base.Init();
         isChangeControl = false;
-        Messenger.AddListener(GameEvents.OnChangeControl, OnChangeControl);
+        Messenger.AddListener(GameEvents.OnChangeControlInMenu, OnChangeControl);
     }
 
     public override void WhenShowScreen()
