@@ -154,7 +154,7 @@ public class RecordGameObject : MonoBehaviour
     {
         // Registered before the disable check, so the listener is added even when all buttons end
         // up hidden.
-        Messenger.AddListener("OnReplayKitRecordStop", LvlEnd);
+        Messenger.AddListener("OnReplayKitRecordStop", () => LvlEnd());
 
         if (_disableReplayKit)
         {
