@@ -17,7 +17,8 @@ public class HeroInputDetector : MonoBehaviour
         Tap,
         SmartTap,
         FollowTouch,
-        Gamepad
+        Gamepad,
+        Auto
     }
 
     public const float UpAndDownButtonsAnchor = 1 / 2f;
