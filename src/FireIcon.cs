@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 
 [RequireComponent(typeof(UnityEngine.UI.Image))]
 public class FireIcon : HelpIcon

@@ -1,6 +1,4 @@
-using Game.UI;
 using UnityEngine;
-using UI;
 using Utils;
 
 /// <summary>

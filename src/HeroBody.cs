@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using Zalsato;
 
 /// <summary>
 /// Drives the hero's rigidbody each physics step: forward speed, easing toward the target road

@@ -1,4 +1,3 @@
-using Zalsato;
 using System;
 using System.Collections;
 using UnityEngine;

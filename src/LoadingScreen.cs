@@ -1,5 +1,4 @@
 using Localization;
-using UI.Tools;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using CodeStage.AntiCheat.ObscuredTypes;
-using UI.Tools;
 using UnityEngine;
 using UnityEngine.UI;
 

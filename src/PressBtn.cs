@@ -1,5 +1,4 @@
 using System.Collections;
-using Game.UI;
 using UnityEngine;
 using Utils;
 

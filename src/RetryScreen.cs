@@ -1,5 +1,4 @@
 using System.Collections;
-using BuildVersion;
 using UnityEngine;
 using UnityEngine.UI;
 using Utils;
