@@ -129,7 +129,7 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(go))
 					found.Add(go);
 				foreach (Component c in go._components)
-					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled))
+					if (type.IsInstanceOfType(c) && !c._destroyed)
 						found.Add(c);
 			}
 			return found.ToArray();

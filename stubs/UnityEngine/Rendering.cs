@@ -35,7 +35,7 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public Color backgroundColor = Color.black;
 
-		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
+		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
 		public float aspect => (float)Screen.width / Screen.height;
 		public float pixelWidth => Screen.width;
