@@ -82,6 +82,7 @@ public class HudScreen : GameScreen
     public void OnPause()
     {
         Debug.Log("##############OnPause");
+        Time.timeScale = 0;
         OnStartPause();
         // Unlike focus-based resume, this closes with true.
         Close(true);
