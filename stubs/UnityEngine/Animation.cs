@@ -101,6 +101,7 @@ namespace UnityEngine
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1f;
+		public AnimatorUpdateMode updateMode;
 		private readonly HashSet<int> _triggers = new HashSet<int>();
 		private readonly Dictionary<int, bool> _bools = new Dictionary<int, bool>();
 		private readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
@@ -212,7 +213,7 @@ namespace UnityEngine
 				return;
 			}
 			float before = _time;
-			_time += deltaTime * speed;
+			_time += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : deltaTime) * speed;
 			if (before >= _state.length || _time < _state.length)
 				return;
 			AnimatorState ended = _state;
@@ -223,6 +224,12 @@ namespace UnityEngine
 			else if (ended.loop && _state == ended)
 				_time -= ended.length;
 		}
+	}
+
+	public enum AnimatorUpdateMode
+	{
+		Normal,
+		UnscaledTime
 	}
 
 	public class Animation : Behaviour

@@ -169,6 +169,8 @@ namespace UnityEngine
 					m.StopAllCoroutines();
 				if (c is Behaviour b && b._awoken && b.enabled && !b._destroyed)
 					Object.Call(b, "OnDisable");
+				if (c is Renderer r)
+					r.isVisible = false;
 			}
 			foreach (Transform child in go.transform._children.ToArray())
 				if (child.gameObject._activeSelf)

@@ -108,7 +108,7 @@ namespace UnityEngine
 			set => _enabled = value;
 		}
 
-		public bool isVisible { get; private set; }
+		public bool isVisible { get; internal set; }
 
 		/// <summary>
 		/// A box of the object's scale around its position.
