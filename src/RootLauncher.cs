@@ -80,7 +80,7 @@ public class RootLauncher : MonoBehaviour
 		SimpleSingelton<SaveDataFile>.Instance.Init();
 		SimpleSingelton<StatisticDataFile>.Instance.Init();
 		SimpleSingelton<StatisticDataFile>.Instance.Data.CreateSession();
-		SimpleSingelton<SaveDataFile>.Instance.Save();
+		SimpleSingelton<StatisticDataFile>.Instance.Save();
 		_audio.Init();
 		_optimization.Init();
 		_screenUI.Init();
