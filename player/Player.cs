@@ -122,7 +122,7 @@ public static class Player
 		List<string> lines = new List<string>();
 		lines.Add("screen: " + (GameScreen.currentScreen != null && GameScreen.currentScreen.gameObject.activeInHierarchy
 			? GameScreen.currentScreen.name : "none"));
-		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)))
+		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
 			lines.Add($"text {text.name}: {text.text}");
 		foreach (Button button in Buttons())
 			lines.Add("button: " + button.name);
