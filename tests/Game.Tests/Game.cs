@@ -11,11 +11,16 @@ public static class Game
 {
 	/// <summary>
 	/// Loads the World scene (or the segment-editor scene of the given segment) and runs frames until the
-	/// boot has opened the shop and released the title picture.
+	/// boot has opened the shop and released the title picture. A seed sets the saved data of earlier runs.
 	/// </summary>
-	public static string Boot(string segmentXml = null)
+	public static string Boot(string segmentXml = null, Action<SaveData> seed = null)
 	{
 		string folder = Fresh.Start();
+		if (seed != null)
+		{
+			seed(SimpleSingelton<SaveDataFile>.Instance.Data);
+			SimpleSingelton<SaveDataFile>.Instance.Save();
+		}
 		ProjectSettings.Apply();
 		Host.RegisterScene("World", WorldScene.Build);
 		if (segmentXml == null)
