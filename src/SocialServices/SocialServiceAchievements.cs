@@ -539,9 +539,7 @@ namespace SocialServices
 
 		public override double CalculateProgress (AttemptStatInfo current, AttemptStatInfo total)
 		{
-			// The gate reads total.TimePlayed against 1000, while the base progress counts stored
-			// attempts, so the two measure different values.
-			return !(total.TimePlayed >= new TotalRoundPlayed1000 ().TargetRounds) ? 0 : base.CalculateProgress (current, total);
+			return !(SimpleSingelton<StatisticDataFile>.Instance.TotalGamesCount >= new TotalRoundPlayed1000 ().TargetRounds) ? 0 : base.CalculateProgress (current, total);
 		}
 	}
 
