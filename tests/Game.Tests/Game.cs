@@ -33,7 +33,7 @@ public static class Game
 			Host.RegisterScene("Segment", () => SegmentScene.Build(file));
 			Host.LoadScene("Segment");
 		}
-		WaitFor(() => Loading.tittleImg != null && Loading.tittleImg.color == Color.black);
+		WaitFor(() => WorldScene.Screens != null && Loading.tittleImg != null && Loading.tittleImg.color == Color.black);
 		return folder;
 	}
 
