@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 using UnityEngine;
 using Xunit;
 
@@ -52,5 +54,16 @@ public static class Fresh
 		string folder = Path.Combine(Path.GetTempPath(), "runner-tests", Guid.NewGuid().ToString("N"));
 		Application.persistentDataPath = folder;
 		return folder;
+	}
+
+	/// <summary>
+	/// Makes again what the static constructors that touch the engine made (they ran once in this process,
+	/// before the first test): a new app makes these on first use, in its loaded scene.
+	/// </summary>
+	public static void RunStaticConstructors()
+	{
+		new GameObject("CZShare").AddComponent<CZShareMonoBehaviour>();
+		PlayGamesPlatform.InitializeInstance(new PlayGamesClientConfiguration.Builder().Build());
+		PlayGamesPlatform.Activate();
 	}
 }

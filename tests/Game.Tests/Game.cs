@@ -32,8 +32,10 @@ public static class Game
 			File.WriteAllText(file, segmentXml);
 			Host.RegisterScene("Segment", () => SegmentScene.Build(file));
 			Host.LoadScene("Segment");
+			WaitFor(() => Application.loadedLevel == 0);
 		}
-		WaitFor(() => WorldScene.Screens != null && Loading.tittleImg != null && Loading.tittleImg.color == Color.black);
+		Fresh.RunStaticConstructors();
+		WaitFor(() => Loading.tittleImg != null && Loading.tittleImg.color == Color.black);
 		return folder;
 	}
 
