@@ -121,7 +121,9 @@ public static class Player
 	{
 		List<string> lines = new List<string>();
 		lines.Add("screen: " + (GameScreen.currentScreen != null && GameScreen.currentScreen.gameObject.activeInHierarchy
-			? GameScreen.currentScreen.name : "none"));
+			? GameScreen.currentScreen.name
+			: WorldScene.Shop != null && WorldScene.Shop.ShopModul.gameObject.activeInHierarchy ? "Shop"
+			: WorldScene.Lottery != null && WorldScene.Lottery.gameObject.activeInHierarchy ? "Lottery" : "none"));
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
 			lines.Add($"text {text.name}: {text.text}");
 		foreach (Button button in Buttons())

@@ -20,7 +20,7 @@ public static class Program
 		}
 		else
 			Host.LoadScene("World");
-		List<string> before = Player.Show();
+		List<string> before = new List<string>();
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
