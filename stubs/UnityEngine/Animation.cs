@@ -131,8 +131,6 @@ namespace UnityEngine
 		public bool GetBool(string name) => GetBool(StringToHash(name));
 		public bool GetBool(int id) => _bools.TryGetValue(id, out bool value) && value;
 		public void SetFloat(string name, float value) => _floats[StringToHash(name)] = value;
-		public float GetFloat(string name) => _floats.TryGetValue(StringToHash(name), out float value) ? value : 0f;
-		public void SetInteger(string name, int value) => SetFloat(name, value);
 
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => Play(StringToHash(stateName), layer, normalizedTime);
 
@@ -141,13 +139,6 @@ namespace UnityEngine
 			AnimatorState state = Controller?.Find(stateNameHash);
 			if (state != null)
 				Enter(state, normalizedTime * state.length);
-		}
-
-		public void Rebind()
-		{
-			_state = null;
-			_triggers.Clear();
-			_bools.Clear();
 		}
 
 		/// <summary>
@@ -230,12 +221,5 @@ namespace UnityEngine
 	{
 		Normal,
 		UnscaledTime
-	}
-
-	public class Animation : Behaviour
-	{
-		public bool isPlaying { get; private set; }
-		public bool Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
 	}
 }

@@ -231,9 +231,6 @@ namespace UnityEngine
 		internal static void CancelScheduled(object owner, string name) =>
 			_scheduled.RemoveAll(s => s.owner == owner && (name == null || s.name == name));
 
-		internal static bool IsScheduled(object owner, string name) =>
-			_scheduled.Any(s => s.owner == owner && s.name == name);
-
 		#endregion
 
 		#region Frame
@@ -249,16 +246,13 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			Time.unscaledTime += dt;
 
-			Time.inFixedStep = true;
 			while (_fixedTime + Time.fixedDeltaTime <= Time.time)
 			{
 				_fixedTime += Time.fixedDeltaTime;
 				foreach (Behaviour b in Live())
 					Object.Call(b, "FixedUpdate");
 				Physics.Step();
-				Resume(c => c.Waiting is WaitForFixedUpdate);
 			}
-			Time.inFixedStep = false;
 
 			RunStarts();
 			foreach (Behaviour b in Live())
@@ -391,10 +385,6 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	/// <summary>
 	/// A running routine. A coroutine that yields another resumes when that one ends.
 	/// </summary>
@@ -484,7 +474,6 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; internal set; }
 		internal static float levelLoadTime;
-		internal static bool inFixedStep;
 		public static float timeSinceLevelLoad => time - levelLoadTime;
 
 		internal static void Reset()
@@ -537,11 +526,7 @@ namespace UnityEngine
 		}
 
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => false;
-		public static string version => "1.0";
 		public static int loadedLevel => Host.LoadedLevel;
-		public static int targetFrameRate { get; set; } = -1;
 
 		/// <summary>
 		/// Reachable when this machine has a network interface that is up besides the loopback.
@@ -561,8 +546,6 @@ namespace UnityEngine
 			Host.QuitRequested = true;
 		}
 
-		public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
-
 		/// <summary>
 		/// Writes a blank image of the screen's size: there is no renderer.
 		/// </summary>
@@ -580,13 +563,6 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static float dpi => 160f;
-		public static int sleepTimeout { get; set; }
-	}
-
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
 	}
 
 	public enum TouchPhase
@@ -641,7 +617,6 @@ namespace UnityEngine
 		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int index) => touches[index];
 		public static bool GetKeyDown(KeyCode key) => _keysDown.Contains(key);
-		public static Vector3 mousePosition => _touches.Count > 0 ? (Vector3)_touches[0].position : Vector3.zero;
 
 		/// <summary>
 		/// The host's feed: a touch for the coming frame.

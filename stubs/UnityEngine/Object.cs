@@ -11,11 +11,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class SelectionBase : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
 
 	/// <summary>
 	/// Adds the named components when the class is added, as the engine does.
@@ -100,8 +97,6 @@ namespace UnityEngine
 			else
 				Host.PendingDestroy.Add(obj);
 		}
-
-		public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -315,9 +310,6 @@ namespace UnityEngine
 		public static GameObject Find(string name) =>
 			Host.AllSceneObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 
-		public static GameObject FindWithTag(string tag) =>
-			Host.AllSceneObjects().FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-
 		/// <summary>
 		/// Calls the method on every script of this object that has it.
 		/// </summary>
@@ -395,8 +387,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
 
-		public bool useGUILayout { get; set; }
-
 		/// <summary>
 		/// Runs the routine at once up to its first yield; refused on an inactive object.
 		/// </summary>
@@ -454,10 +444,6 @@ namespace UnityEngine
 		public void CancelInvoke() => Host.CancelScheduled(this, null);
 
 		public void CancelInvoke(string methodName) => Host.CancelScheduled(this, methodName);
-
-		public bool IsInvoking(string methodName) => Host.IsScheduled(this, methodName);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	/// <summary>
@@ -552,7 +538,6 @@ namespace UnityEngine
 		}
 
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
 
 		/// <summary>
 		/// A path of child names separated by '/', inactive children included.
@@ -570,14 +555,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string name) => Find(name);
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t._parent)
-				if (t == parent)
-					return true;
-			return false;
-		}
 
 		#region Coordinates
 
@@ -638,8 +615,6 @@ namespace UnityEngine
 			return new Vector3(Div(local.x, scale.x), Div(local.y, scale.y), Div(local.z, scale.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
 		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
 
 		public void Translate(Vector3 translation, Space relativeTo) =>
@@ -660,10 +635,6 @@ namespace UnityEngine
 
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
-		public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
-
-		public void LookAt(Transform target) => LookAt(target.position);
-
 		#endregion
 	}
 
@@ -673,9 +644,4 @@ namespace UnityEngine
 		Self
 	}
 
-	public enum HideFlags
-	{
-		None,
-		HideAndDontSave = 61
-	}
 }

@@ -85,10 +85,6 @@ namespace UnityEngine
 			angularVelocity = Vector3.zero;
 		}
 
-		public void WakeUp() => _sleeping = false;
-
-		public bool IsSleeping() => _sleeping;
-
 		internal void Integrate(float dt)
 		{
 			if (_targetPosition.HasValue)
@@ -159,11 +155,6 @@ namespace UnityEngine
 				return new Bounds(transform.TransformPoint(center), new Vector3(diameter, diameter, diameter));
 			}
 		}
-	}
-
-	public class MeshCollider : Collider
-	{
-		public bool convex;
 	}
 
 	/// <summary>

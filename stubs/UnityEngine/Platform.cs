@@ -71,7 +71,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => Values[key] = value.ToString();
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out string v) ? v : defaultValue;
 		public static void SetString(string key, string value) => Values[key] = value;
-		public static void DeleteKey(string key) => Values.Remove(key);
 
 		public static void Save() =>
 			File.WriteAllLines(FilePath, Values.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)));
@@ -111,10 +110,6 @@ namespace UnityEngine
 				return null;
 			return new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
 		}
-
-		public static void UnloadUnusedAssets()
-		{
-		}
 	}
 
 	/// <summary>
@@ -123,7 +118,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel => Environment.MachineName;
-		public static string deviceUniqueIdentifier => Environment.MachineName;
 		public static string operatingSystem => RuntimeInformation.OSDescription;
 		public static int processorCount => Environment.ProcessorCount;
 		public static string processorType => RuntimeInformation.ProcessArchitecture.ToString();
@@ -146,8 +140,5 @@ namespace UnityEngine
 			_level = Mathf.Clamp(index, 0, names.Length - 1);
 
 		private static int _level = 2;
-
-		public static int antiAliasing { get; set; }
-		public static int vSyncCount { get; set; }
 	}
 }

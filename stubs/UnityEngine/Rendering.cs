@@ -38,8 +38,6 @@ namespace UnityEngine
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
 		public float aspect => (float)Screen.width / Screen.height;
-		public float pixelWidth => Screen.width;
-		public float pixelHeight => Screen.height;
 
 		private float HalfHeight(float depth) =>
 			orthographic ? orthographicSize : depth * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
@@ -63,12 +61,6 @@ namespace UnityEngine
 			float halfWidth = halfHeight * aspect;
 			Vector3 local = new Vector3((position.x / Screen.width * 2f - 1f) * halfWidth, (position.y / Screen.height * 2f - 1f) * halfHeight, position.z);
 			return transform.position + transform.rotation * local;
-		}
-
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			Vector3 screen = WorldToScreenPoint(position);
-			return new Vector3(screen.x / Screen.width, screen.y / Screen.height, screen.z);
 		}
 
 		public Ray ScreenPointToRay(Vector3 position)
@@ -199,12 +191,6 @@ namespace UnityEngine
 	{
 	}
 
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-		public Color color = Color.white;
-	}
-
 	/// <summary>
 	/// A trail behind a moving object; Clear drops what was drawn.
 	/// </summary>
@@ -215,10 +201,6 @@ namespace UnityEngine
 		public void Clear()
 		{
 		}
-	}
-
-	public class MeshFilter : Component
-	{
 	}
 
 	public class Shader : Object
@@ -265,9 +247,6 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) => _values[name] = value;
 		public float GetFloat(string name) => _values.TryGetValue(name, out object v) ? (float)v : 0f;
 		public void SetInt(string name, int value) => _values[name] = (float)value;
-		public int GetInt(string name) => (int)GetFloat(name);
-		public void SetTexture(string name, Texture value) => _values[name] = value;
-		public bool HasProperty(string name) => _values.ContainsKey(name);
 	}
 
 	public enum LightType
@@ -314,7 +293,6 @@ namespace UnityEngine
 		private float _emittedAt;
 
 		public bool isPlaying { get; private set; }
-		public bool isStopped => !isPlaying;
 		public float time => _time;
 
 		public void Play(bool withChildren = true)
@@ -339,8 +317,6 @@ namespace UnityEngine
 		public void Clear(bool withChildren = true)
 		{
 		}
-
-		public void Simulate(float t) => _time = t;
 
 		void ITick.Tick(float deltaTime)
 		{
@@ -406,14 +382,6 @@ namespace UnityEngine
 			width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
 			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
 			return true;
-		}
-
-		public void ReadPixels(Rect source, int destX, int destY)
-		{
-		}
-
-		public void Apply()
-		{
 		}
 
 		/// <summary>

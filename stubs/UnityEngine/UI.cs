@@ -161,15 +161,6 @@ namespace UnityEngine.EventSystems
 	{
 		void OnEndDrag(PointerEventData eventData);
 	}
-
-	public interface IPointerClickHandler : IEventSystemHandler
-	{
-		void OnPointerClick(PointerEventData eventData);
-	}
-
-	public class EventSystem : UIBehaviour
-	{
-	}
 }
 
 namespace UnityEngine.UI
@@ -210,11 +201,6 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 		public float fillAmount = 1f;
 		public Material material;
-	}
-
-	public class RawImage : MaskableGraphic
-	{
-		public Texture texture;
 	}
 
 	/// <summary>
@@ -323,10 +309,6 @@ namespace UnityEngine.UI
 	}
 
 	public class GraphicRaycaster : UIBehaviour
-	{
-	}
-
-	public class LayoutElement : UIBehaviour
 	{
 	}
 }
