@@ -20,12 +20,6 @@ public static class ProjectSettings
 	{
 		Screen.width = 1280;
 		Screen.height = 720;
-		while (Physics.LayerNames.Count < 32)
-			Physics.LayerNames.Add("");
-		Physics.LayerNames[Hero3DLayer] = TagsAndLayers.Hero3DLayer;
-		Physics.LayerNames[Cube3DLayer] = TagsAndLayers.Cube3DLayer;
-		Physics.LayerNames[MiniCubes3DLayer] = TagsAndLayers.MiniCubes3DLayer;
-		Physics.LayerNames[BreakBallLayer] = TagsAndLayers.BreakBallLayer;
 		for (int layer = 0; layer < 32; layer++)
 		{
 			Physics.IgnoreLayerCollision(Cube3DLayer, layer, layer != Hero3DLayer && layer != BreakBallLayer);

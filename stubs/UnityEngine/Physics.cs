@@ -178,17 +178,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody => collider?.attachedRigidbody;
 	}
 
-	public struct LayerMask
-	{
-		public int value;
-
-		public static implicit operator int(LayerMask mask) => mask.value;
-		public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-		public static int NameToLayer(string name) => Physics.LayerNames.IndexOf(name);
-		public static string LayerToName(int layer) => layer >= 0 && layer < Physics.LayerNames.Count ? Physics.LayerNames[layer] : "";
-		public static int GetMask(params string[] names) => names.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
-	}
-
 	/// <summary>
 	/// The physics step: moves bodies, then sends trigger and collision messages for overlapping pairs whose
 	/// layers collide and of which at least one has a rigidbody.
@@ -199,12 +188,6 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 
-		/// <summary>
-		/// The project's layer names by index; the host fills them in.
-		/// </summary>
-		public static readonly List<string> LayerNames = new List<string>
-			{ "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-
 		private static readonly bool[,] _ignore = new bool[32, 32];
 		private static HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
 
@@ -213,8 +196,6 @@ namespace UnityEngine
 			_ignore[layer1, layer2] = ignore;
 			_ignore[layer2, layer1] = ignore;
 		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) => _ignore[layer1, layer2];
 
 		private static Collider[] LiveColliders() =>
 			Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
