@@ -94,6 +94,7 @@ public class RootLauncher : MonoBehaviour
 		_gravityLottery.Init();
 		SocialServices.SocialServiceBinder.InitInstance();
 		_audio.Music.PlayMenuLoop();
+		_audio.SetMusicSilences(false, 0f);
 		yield return null;
 		// The ad wait only happens with a recorded session and a connection; otherwise the shop
 		// opens straight away.
