@@ -115,7 +115,7 @@ public static class Player
 		UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.interactable);
 
 	/// <summary>
-	/// The current screen, its visible texts and its active buttons, a line each.
+	/// The current screen, its visible texts, its active buttons and the sounds heard, a line each.
 	/// </summary>
 	public static List<string> Show()
 	{
@@ -128,6 +128,9 @@ public static class Player
 			lines.Add($"text {text.name}: {text.text}");
 		foreach (Button button in Buttons())
 			lines.Add("button: " + button.name);
+		foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>()
+			.Where(s => s.isPlaying && !s.mute && s.volume > 0f && !AudioListener.pause))
+			lines.Add("sound " + source.name);
 		return lines;
 	}
 
