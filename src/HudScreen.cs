@@ -60,6 +60,7 @@ public class HudScreen : GameScreen
     }
     public void OnStartPause()
     {
+        Messenger.Broadcast<bool>("SetEnabledInputOfHero", false);
         startCounter.StopAnimation();
         AudioManager.Instance.Sounds.Hero.OnPauseGame(true);
     }
