@@ -35,15 +35,18 @@ public class MenuTests
 
 	private static float HeroX => GameObject.Find("HeroBody").transform.position.x;
 
+	private static float HeroY => GameObject.Find("HeroBody").transform.position.y;
+
 	[Fact]
 	public void EscapeAndFocusLossPauseTheRunIntoSettingsAndEscapeThereQuits()
 	{
-		Game.Boot(Coins);
+		Game.Boot(Coins, save => save.ControlType = HeroInputDetector.ControlType.Tap);
 		Play();
 		Game.WaitFor(() => Game.Text("HudCoins") == "1");
 
 		Player.Key(KeyCode.Escape);
-		float x = HeroX;
+		float x = HeroX, y = HeroY;
+		Player.Tap(200f, 500f);
 		Player.Wait(1f);
 		Assert.Equal(ScreensUI.SettingsScreen, Game.Screen);
 		Assert.Equal(x, HeroX);
@@ -53,6 +56,7 @@ public class MenuTests
 		Assert.Equal(x, HeroX);
 		Player.Wait(1.5f);
 		Assert.True(HeroX > x);
+		Assert.Equal(y, HeroY);
 
 		Player.Focus(false);
 		x = HeroX;
@@ -130,6 +134,7 @@ public class MenuTests
 		});
 		MusicController music = WorldScene.Audio.Music;
 		Assert.Equal(new[] { "MenuLoop" }, Playing(music));
+		Assert.Equal(1f, music.Volume);
 
 		Play();
 		Assert.Equal(runMusic, Playing(music));
