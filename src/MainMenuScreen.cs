@@ -9,6 +9,6 @@ public class MainMenuScreen : GameScreen {
         // Pauses the game while the control chooser is open. RetryScreen sets timeScale back to 1
         // when it is shown.
         Time.timeScale = 0;
-        Parent.ShowScreen(ScreensUI.SelectControlScreen, null);
+        Parent.ShowScreen(ScreensUI.SelectControlScreen, this);
     }
 }
