@@ -43,14 +43,15 @@ public class RootLauncher : MonoBehaviour
 		if (!isInit)
 			return;
 		HudScreen screen = _screenUI.GetScreen(ScreensUI.HudScreen) as HudScreen;
-		// On regaining focus the game resumes only outside the HUD and the settings screen; the
-		// HUD is left paused, and the settings screen keeps time frozen but brings music back.
+		// On regaining focus the game resumes only outside the HUD and the settings and control
+		// screens; the HUD is left paused, and those screens keep time frozen but bring music back.
 		if (focusStatus)
 		{
 			_checkInternet.Check();
 			if (GameScreen.currentScreen == screen)
 				return;
-			if (GameScreen.currentScreen == _screenUI.GetScreen(ScreensUI.SettingsScreen))
+			if (GameScreen.currentScreen == _screenUI.GetScreen(ScreensUI.SettingsScreen)
+				|| GameScreen.currentScreen == _screenUI.GetScreen(ScreensUI.SelectControlScreen))
 			{
 				Time.timeScale = 0f;
 				AudioManager.Instance.SetMusicSilences(false, 1f);
