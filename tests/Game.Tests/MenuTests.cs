@@ -41,11 +41,20 @@ public class MenuTests
 	public void EscapeAndFocusLossPauseTheRunIntoSettingsAndEscapeThereQuits()
 	{
 		Game.Boot(Coins, save => save.ControlType = HeroInputDetector.ControlType.Tap);
-		Play();
+		Player.Click("ShopPlayBtn");
+		Game.WaitFor(() => Game.HasButton("ControlsPlayBtn"));
+		float x = HeroX;
+		Player.Focus(false);
+		Player.Focus(true);
+		Player.Wait(1f);
+		Assert.Equal(ScreensUI.SelectControlScreen, Game.Screen);
+		Assert.Equal(x, HeroX);
+		Player.Click("ControlsPlayBtn");
 		Game.WaitFor(() => Game.Text("HudCoins") == "1");
 
 		Player.Key(KeyCode.Escape);
-		float x = HeroX, y = HeroY;
+		x = HeroX;
+		float y = HeroY;
 		Player.Tap(200f, 500f);
 		Player.Wait(1f);
 		Assert.Equal(ScreensUI.SettingsScreen, Game.Screen);
@@ -63,6 +72,13 @@ public class MenuTests
 		Player.Wait(1f);
 		Assert.Equal(x, HeroX);
 		Assert.Equal(0f, WorldScene.Audio.Music.Volume);
+		Player.Focus(true);
+		Player.Wait(1f);
+		Assert.Equal(ScreensUI.SettingsScreen, Game.Screen);
+		Assert.Equal(x, HeroX);
+		Player.Click("ControlsBtn");
+		Player.Click("ControlsBackBtn");
+		Player.Focus(false);
 		Player.Focus(true);
 		Player.Wait(1f);
 		Assert.Equal(ScreensUI.SettingsScreen, Game.Screen);
