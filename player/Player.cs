@@ -84,8 +84,23 @@ public static class Player
 		Button button = Buttons().FirstOrDefault(b => b.name == name);
 		if (button == null)
 			throw new ArgumentException($"No active button '{name}'");
-		button.onClick.Invoke();
+		Handle(button.onClick.Invoke);
 		Host.Step(Frame);
+	}
+
+	/// <summary>
+	/// Runs a game handler as Unity's event system does: an exception it throws is logged, and play goes on.
+	/// </summary>
+	private static void Handle(Action handler)
+	{
+		try
+		{
+			handler();
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
 	}
 
 	/// <summary>
@@ -96,15 +111,15 @@ public static class Player
 		GameObject go = Find(name);
 		PointerEventData data = new PointerEventData { delta = new Vector2(delta / 10f, 0f) };
 		foreach (IBeginDragHandler handler in go.GetComponents<IBeginDragHandler>())
-			handler.OnBeginDrag(data);
+			Handle(() => handler.OnBeginDrag(data));
 		for (int i = 0; i < 10; i++)
 		{
 			foreach (IDragHandler handler in go.GetComponents<IDragHandler>())
-				handler.OnDrag(data);
+				Handle(() => handler.OnDrag(data));
 			Host.Step(Frame);
 		}
 		foreach (IEndDragHandler handler in go.GetComponents<IEndDragHandler>())
-			handler.OnEndDrag(data);
+			Handle(() => handler.OnEndDrag(data));
 		Host.Step(Frame);
 	}
 

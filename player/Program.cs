@@ -16,7 +16,15 @@ public static class Program
 		if (segment >= 0)
 		{
 			Host.RegisterScene("Segment", () => SegmentScene.Build(args[segment + 1]));
-			Host.LoadScene("Segment");
+			try
+			{
+				Host.LoadScene("Segment");
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("The segment file can't be read: " + e.Message);
+				return 1;
+			}
 		}
 		else
 			Host.LoadScene("World");
