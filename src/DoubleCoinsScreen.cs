@@ -89,8 +89,8 @@ public class DoubleCoinsScreen : GameScreen
     }
 
     /// <summary>
-    /// Hides the screen before the ad. When offline, nothing further happens and the screen stays
-    /// hidden.
+    /// Hides the screen before the ad. When offline, it goes on to the next screen as a declined ad
+    /// does.
     /// </summary>
     public void ShowAdForGold()
     {
@@ -103,6 +103,8 @@ public class DoubleCoinsScreen : GameScreen
 
             ADManager.ShowAD(ADManager.RewardType.Coin);
         }
+        else
+            OpenNextScreen();
     }
 
     private void DisposeADManagerEvents()
