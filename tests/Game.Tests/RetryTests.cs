@@ -178,16 +178,18 @@ public class RetryTests
 	}
 
 	[Theory]
-	[InlineData("TripleCoinsBtn", 30)]
-	[InlineData("NoThanksBtn", 0)]
-	public void TripleCoinsPaysThreeTimesTheRunsCoinsAfterTheAdThenTheRetryScreen(string button, int bonus)
+	[InlineData("TripleCoinsBtn", 30, true)]
+	[InlineData("NoThanksBtn", 0, true)]
+	[InlineData("TripleCoinsBtn", 0, false)]
+	public void TripleCoinsPaysThreeTimesTheRunsCoinsAfterTheAdThenTheRetryScreen(string button, int bonus, bool online)
 	{
 		Die(s => s.BestDistance = 100, coins: 10);
+		typeof(CheckInternet).GetProperty(nameof(CheckInternet.IsConnectedToInternet)).SetValue(null, online);
 
 		Assert.Equal(ScreensUI.DoubleCoinsScreen, Game.Screen);
 		Assert.Equal("10", Game.Text("TripleCoins"));
 		Player.Click(button);
-		Game.WaitFor(() => Game.Screen == ScreensUI.RetryScreen);
+		Game.WaitFor(() => Game.Screen == ScreensUI.RetryScreen && Game.HasButton("ShopBtn"));
 		Assert.Equal(10 + bonus, (int)Game.Save.Coins);
 		Assert.Equal(10 + bonus, (int)new SaveDataFile().Data.Coins);
 	}
