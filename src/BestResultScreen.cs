@@ -83,7 +83,8 @@ public class BestResultScreen : GameScreen
 
     void OnActivityWasCompleted(string txt)
     {
-        OpenNextScreen();
+        if (gameObject.activeInHierarchy)
+            OpenNextScreen();
     }
 
     public override void WhenShowScreen()
