@@ -195,7 +195,7 @@ public class RetryTests
 	}
 
 	[Fact]
-	public void BestResultSharesTextAndPictureThenEitherWayLeadsToTheRetryScreen()
+	public void BestResultSharesTextAndPictureThenEitherWayLeadsToTheRetryScreenWhichSharesToo()
 	{
 		string folder = null;
 		Die(s =>
@@ -223,6 +223,12 @@ public class RetryTests
 		Player.Wait(1f);
 		Player.Click("BestOkBtn");
 		Game.WaitFor(() => Game.Screen == ScreensUI.RetryScreen);
+
+		Player.Wait(1f);
+		Assert.Contains(string.Format("share_text".Translate(), 100), Console(() => Player.Click("RetryShareBtn")));
+		Player.Wait(2f);
+		Assert.Equal(ScreensUI.RetryScreen, Game.Screen);
+		Assert.True(Game.HasButton("ShopBtn"));
 	}
 
 	[Fact]
