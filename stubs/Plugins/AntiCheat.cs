@@ -1,6 +1,6 @@
-// Stand-in for CodeStage Anti-Cheat Toolkit (a paid asset): ObscuredInt, an int kept encrypted in
-// memory with a plain decoy copy; ObscuredPrefs, PlayerPrefs with encrypted keys and values; and
-// ObscuredCheatingDetector, which reports when a decoy was changed behind the toolkit's back.
+// Stand-in for the anti-cheat plug-in (a paid asset), written from what src/ calls: ObscuredInt, an int
+// kept with a check number so that a change made behind the game's back is seen; ObscuredPrefs,
+// PlayerPrefs with the values kept in Base64; and ObscuredCheatingDetector, which tells the game once.
 using System;
 using System.Text;
 using UnityEngine;
@@ -8,145 +8,60 @@ using UnityEngine;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	/// <summary>
-	/// An int stored XOR-ed with a random key of its own. The plain decoy copy is what memory
-	/// scanners find; when it no longer matches the real value while the cheating detector runs, the
-	/// detector is told. Serializable (BinaryFormatter and the engine keep the key, the hidden value
-	/// and the decoy).
+	/// An int and its check number (the int times an odd constant). Reading it while the two disagree,
+	/// e.g. after the value was edited in a save file, reports cheating. Serializable.
 	/// </summary>
 	[Serializable]
 	public struct ObscuredInt
 	{
-		private static readonly System.Random _keys = new System.Random();
+		private const int CheckFactor = 7919;
 
-		[SerializeField] private int _currentCryptoKey;
-		[SerializeField] private int _hiddenValue;
-		[SerializeField] private int _fakeValue;
+		[SerializeField] private int _value;
+		[SerializeField] private int _check;
 
 		private ObscuredInt(int value)
 		{
-			lock (_keys)
-			{
-				_currentCryptoKey = _keys.Next(1, int.MaxValue);
-			}
-			_hiddenValue = value ^ _currentCryptoKey;
-			_fakeValue = value;
+			_value = value;
+			_check = unchecked(value * CheckFactor);
 		}
 
-		private int Decrypt()
+		private int Read()
 		{
-			int value = _hiddenValue ^ _currentCryptoKey;
-			if (value != _fakeValue)
-			{
+			if (unchecked(_value * CheckFactor) != _check)
 				Detectors.ObscuredCheatingDetector.ReportCheating();
-			}
-			return value;
+			return _value;
 		}
 
-		/// <summary>Wraps a plain int under a new key.</summary>
-		public static implicit operator ObscuredInt(int value)
-		{
-			return new ObscuredInt(value);
-		}
+		public static implicit operator ObscuredInt(int value) => new ObscuredInt(value);
 
-		/// <summary>The real value.</summary>
-		public static implicit operator int(ObscuredInt value)
-		{
-			return value.Decrypt();
-		}
+		public static implicit operator int(ObscuredInt value) => value.Read();
 
-		/// <summary>The value plus one, under a new key.</summary>
-		public static ObscuredInt operator ++(ObscuredInt value)
-		{
-			return new ObscuredInt(value.Decrypt() + 1);
-		}
+		public static ObscuredInt operator ++(ObscuredInt value) => new ObscuredInt(value.Read() + 1);
 
-		/// <summary>The value minus one, under a new key.</summary>
-		public static ObscuredInt operator --(ObscuredInt value)
-		{
-			return new ObscuredInt(value.Decrypt() - 1);
-		}
-
-		/// <summary>The real value as text.</summary>
-		public override string ToString()
-		{
-			return Decrypt().ToString();
-		}
+		public override string ToString() => Read().ToString();
 	}
 
-	/// <summary>
-	/// PlayerPrefs with the key and the string value encrypted (XOR with a crypto key, then Base64),
-	/// so the prefs file shows neither in plain text.
-	/// </summary>
 	public static class ObscuredPrefs
 	{
-		private const string CRYPTO_KEY = "cz-obscured-prefs";
+		public static bool HasKey(string key) => PlayerPrefs.HasKey(key);
 
-		/// <summary>Whether a value was set under this key.</summary>
-		public static bool HasKey(string key)
-		{
-			return PlayerPrefs.HasKey(EncryptKey(key));
-		}
+		public static string GetString(string key) => Encoding.UTF8.GetString(Convert.FromBase64String(PlayerPrefs.GetString(key)));
 
-		/// <summary>The value set under this key, or "" when there is none or it cannot be read.</summary>
-		public static string GetString(string key)
-		{
-			string encrypted = PlayerPrefs.GetString(EncryptKey(key));
-			if (encrypted.Length == 0)
-			{
-				return "";
-			}
+		public static void SetString(string key, string value) => PlayerPrefs.SetString(key, Convert.ToBase64String(Encoding.UTF8.GetBytes(value)));
 
-			try
-			{
-				return Xor(Encoding.UTF8.GetString(Convert.FromBase64String(encrypted)));
-			}
-			catch (FormatException)
-			{
-				Debug.LogWarning(string.Format("ObscuredPrefs: the value of {0} is not obscured data, ignored", key));
-				return "";
-			}
-		}
-
-		/// <summary>Sets the value under this key, encrypted.</summary>
-		public static void SetString(string key, string value)
-		{
-			PlayerPrefs.SetString(EncryptKey(key), Convert.ToBase64String(Encoding.UTF8.GetBytes(Xor(value ?? ""))));
-		}
-
-		/// <summary>Writes the prefs to disk.</summary>
-		public static void Save()
-		{
-			PlayerPrefs.Save();
-		}
-
-		private static string EncryptKey(string key)
-		{
-			return Convert.ToBase64String(Encoding.UTF8.GetBytes(Xor(key)));
-		}
-
-		private static string Xor(string text)
-		{
-			var result = new StringBuilder(text.Length);
-			for (int i = 0; i < text.Length; i++)
-			{
-				result.Append((char)(text[i] ^ CRYPTO_KEY[i % CRYPTO_KEY.Length]));
-			}
-			return result.ToString();
-		}
+		public static void Save() => PlayerPrefs.Save();
 	}
 }
 
 namespace CodeStage.AntiCheat.Detectors
 {
 	/// <summary>
-	/// Watches the obscured types: once started, the first read of an obscured value whose decoy was
-	/// changed calls the callback, once, and detection stops.
+	/// Once started, the first cheating reported calls the callback, once.
 	/// </summary>
 	public static class ObscuredCheatingDetector
 	{
 		private static Action _onDetection;
 
-		/// <summary>Starts watching; the callback runs on the first detected cheat.</summary>
 		public static void StartDetection(Action callback)
 		{
 			_onDetection = callback;
@@ -155,13 +70,10 @@ namespace CodeStage.AntiCheat.Detectors
 
 		internal static void ReportCheating()
 		{
-			if (_onDetection == null)
-			{
-				return;
-			}
-
 			Action callback = _onDetection;
 			_onDetection = null;
+			if (callback == null)
+				return;
 			Debug.LogWarning("ObscuredCheatingDetector: an obscured value was changed from outside");
 			callback();
 		}
