@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using Localization;
 using SocialServices;
 using UnityEngine;
@@ -183,10 +184,15 @@ public class ShopTests
 	[InlineData(false, false)]
 	public void NothingIsReportedWhileCheatingOrSignedOut(bool cheating, bool signedIn)
 	{
-		Game.Boot();
+		// Cheating: the saved coins are changed behind the game's back.
+		Game.Boot(seed: save =>
+		{
+			FieldInfo field = typeof(SaveData).GetField("_coins", BindingFlags.NonPublic | BindingFlags.Instance);
+			object coins = field.GetValue(save);
+			coins.GetType().GetField("_value", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(coins, cheating ? 500 : 0);
+			field.SetValue(save, coins);
+		});
 		Reports reports = Reports.Install(signedIn);
-		if (cheating)
-			WorldScene.Root.OnCheatingDetected();
 
 		Messenger.Broadcast("OnHeroDiedStats", new AttemptStatInfo { Distance = 600 });
 
