@@ -47,20 +47,15 @@ public static class Player
 	private static void Stroke(Vector2 from, Vector2 to, int moves)
 	{
 		int finger = _fingerId++;
-		Vector2 last = from;
-		Touch(finger, from, Vector2.zero, TouchPhase.Began);
+		Touch(finger, from, TouchPhase.Began);
 		for (int i = 1; i < moves; i++)
-		{
-			Vector2 at = from + (to - from) * ((float)i / moves);
-			Touch(finger, at, at - last, TouchPhase.Moved);
-			last = at;
-		}
-		Touch(finger, to, to - last, TouchPhase.Ended);
+			Touch(finger, from + (to - from) * ((float)i / moves), TouchPhase.Moved);
+		Touch(finger, to, TouchPhase.Ended);
 	}
 
-	private static void Touch(int finger, Vector2 position, Vector2 delta, TouchPhase phase)
+	private static void Touch(int finger, Vector2 position, TouchPhase phase)
 	{
-		Input.AddTouch(new Touch { fingerId = finger, position = position, deltaPosition = delta, phase = phase, tapCount = 1 });
+		Input.AddTouch(new Touch { fingerId = finger, position = position, phase = phase });
 		Host.Step(Frame);
 	}
 

@@ -35,7 +35,7 @@ public static partial class WorldScene
 		follower.tag = "MainCamera";
 		follower.transform.localPosition = new Vector3(-16f, 1.5f, -3f);
 		MainCamera = follower.gameObject.AddComponent<Camera>();
-		follower.gameObject.AddComponent<Colorful.GaussianBlurHorizontal>().Shader = Shader.Find("Colorful/Gaussian Blur");
+		follower.gameObject.AddComponent<Colorful.GaussianBlurHorizontal>();
 
 		Hero hero = BuildHero(root, spawner, out HeroBody body);
 		Kit.Set(follower, "_heroBodyTransform", body.transform);

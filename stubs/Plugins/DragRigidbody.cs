@@ -11,10 +11,10 @@ namespace UnityStandardAssets.Utility
 	public class DragRigidbody : MonoBehaviour
 	{
 		/// <summary>How far from the camera a body can be grabbed.</summary>
-		public float MaxDistance = 100f;
+		private const float MaxDistance = 100f;
 
 		/// <summary>How fast the body closes the gap to the finger (velocity per unit of gap).</summary>
-		public float DragSpeed = 10f;
+		private const float DragSpeed = 10f;
 
 		private int _fingerId;
 		private float _grabDistance;

@@ -37,18 +37,16 @@ namespace GooglePlayGames
 	{
 		private static PlayGamesPlatform _instance;
 
-		private readonly PlayGamesClientConfiguration _configuration;
 		private readonly ISocialPlatform _platform = new Local();
 
-		private PlayGamesPlatform(PlayGamesClientConfiguration configuration)
+		private PlayGamesPlatform()
 		{
-			_configuration = configuration;
 		}
 
 		/// <summary>Makes the platform with this configuration; call before Activate.</summary>
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration)
 		{
-			_instance = new PlayGamesPlatform(configuration);
+			_instance = new PlayGamesPlatform();
 		}
 
 		/// <summary>Makes Social use this platform (initialized with the default configuration if it was not).</summary>

@@ -86,12 +86,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		public int shortNameHash { get; internal set; }
-		public int fullPathHash { get; internal set; }
-		public int nameHash => fullPathHash;
-		public float length { get; internal set; }
-		public float normalizedTime { get; internal set; }
-		public bool loop { get; internal set; }
-		public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash;
 	}
 
 	/// <summary>
@@ -100,11 +94,9 @@ namespace UnityEngine
 	public class Animator : Behaviour, ITick
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
-		public float speed = 1f;
 		public AnimatorUpdateMode updateMode;
 		private readonly HashSet<int> _triggers = new HashSet<int>();
 		private readonly Dictionary<int, bool> _bools = new Dictionary<int, bool>();
-		private readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
 		private Dictionary<AnimatorState, List<StateMachineBehaviour>> _behaviours;
 		private AnimatorState _state;
 		private float _time;
@@ -130,7 +122,6 @@ namespace UnityEngine
 		public void SetBool(int id, bool value) => _bools[id] = value;
 		public bool GetBool(string name) => GetBool(StringToHash(name));
 		public bool GetBool(int id) => _bools.TryGetValue(id, out bool value) && value;
-		public void SetFloat(string name, float value) => _floats[StringToHash(name)] = value;
 
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => Play(StringToHash(stateName), layer, normalizedTime);
 
@@ -156,29 +147,25 @@ namespace UnityEngine
 		{
 			if (_state == null && Controller != null && Controller.states.Count > 0)
 				Enter(Controller.states[0], 0f);
-			return Info(_state, _time);
+			return Info(_state);
 		}
 
-		private static AnimatorStateInfo Info(AnimatorState state, float time) => state == null
+		private static AnimatorStateInfo Info(AnimatorState state) => state == null
 			? default
 			: new AnimatorStateInfo
 			{
-				shortNameHash = StringToHash(state.name),
-				fullPathHash = StringToHash("Base Layer." + state.name),
-				length = state.length,
-				normalizedTime = state.length > 0f ? time / state.length : 1f,
-				loop = state.loop
+				shortNameHash = StringToHash(state.name)
 			};
 
 		private void Enter(AnimatorState state, float time)
 		{
 			if (_state != null)
 				foreach (StateMachineBehaviour b in Behaviours[_state].ToArray())
-					b.OnStateExit(this, Info(_state, _time), 0);
+					b.OnStateExit(this, Info(_state), 0);
 			_state = state;
 			_time = time;
 			foreach (StateMachineBehaviour b in Behaviours[state].ToArray())
-				b.OnStateEnter(this, Info(state, time), 0);
+				b.OnStateEnter(this, Info(state), 0);
 		}
 
 		void ITick.Tick(float deltaTime)
@@ -204,7 +191,7 @@ namespace UnityEngine
 				return;
 			}
 			float before = _time;
-			_time += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : deltaTime) * speed;
+			_time += updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : deltaTime;
 			if (before >= _state.length || _time < _state.length)
 				return;
 			AnimatorState ended = _state;

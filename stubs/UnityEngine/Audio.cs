@@ -53,8 +53,6 @@ namespace UnityEngine
 			_delay = delay;
 		}
 
-		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) => Debug.Log("Sound: " + oneShot?.name);
-
 		public void Stop()
 		{
 			isPlaying = false;
@@ -102,7 +100,6 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume { get; set; } = 1f;
 		public static bool pause { get; set; }
 	}
 }

@@ -547,13 +547,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Writes a blank image of the screen's size: there is no renderer.
+		/// There is no renderer: nothing is captured.
 		/// </summary>
-		public static void CaptureScreenshot(string filename)
-		{
-			Texture2D shot = new Texture2D(Screen.width, Screen.height);
-			File.WriteAllBytes(Path.Combine(persistentDataPath, filename), shot.EncodeToPNG());
-		}
+		public static void CaptureScreenshot(string filename) => Debug.Log("Application.CaptureScreenshot: " + filename);
 	}
 
 	/// <summary>
@@ -581,23 +577,12 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
-		Escape = 27,
-		Space = 32,
-		UpArrow = 273,
-		DownArrow = 274,
-		RightArrow = 275,
-		LeftArrow = 276
+		Escape = 27
 	}
 
 	/// <summary>

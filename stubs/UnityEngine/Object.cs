@@ -40,8 +40,6 @@ namespace UnityEngine
 			set => _name = value;
 		}
 
-		public int GetInstanceID() => _id;
-
 		internal Object ShallowCopy()
 		{
 			Object copy = (Object)MemberwiseClone();
@@ -527,18 +525,6 @@ namespace UnityEngine
 
 		private static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-		public int GetSiblingIndex() => _parent != null ? _parent._children.IndexOf(this) : 0;
-
-		public void SetSiblingIndex(int index)
-		{
-			if (_parent == null)
-				return;
-			_parent._children.Remove(this);
-			_parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
-		}
-
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
 		/// <summary>
 		/// A path of child names separated by '/', inactive children included.
 		/// </summary>
@@ -615,13 +601,6 @@ namespace UnityEngine
 			return new Vector3(Div(local.x, scale.x), Div(local.y, scale.y), Div(local.z, scale.z));
 		}
 
-		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-
-		public void Translate(Vector3 translation, Space relativeTo) =>
-			position += relativeTo == Space.Self ? rotation * translation : translation;
-
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-
 		public void Rotate(Vector3 eulerAngles) => Rotate(eulerAngles, Space.Self);
 
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
@@ -632,8 +611,6 @@ namespace UnityEngine
 			else
 				rotation = delta * rotation;
 		}
-
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
 		#endregion
 	}

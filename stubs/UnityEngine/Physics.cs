@@ -15,13 +15,6 @@ namespace UnityEngine
 		VelocityChange = 2
 	}
 
-	public enum RigidbodyInterpolation
-	{
-		None,
-		Interpolate,
-		Extrapolate
-	}
-
 	/// <summary>
 	/// A body the physics step moves: to MovePosition's target, or by its velocity when not kinematic.
 	/// </summary>
@@ -33,7 +26,6 @@ namespace UnityEngine
 		public float drag;
 		public float angularDrag = 0.05f;
 		public bool detectCollisions = true;
-		public RigidbodyInterpolation interpolation;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		internal Vector3? _targetPosition;
@@ -126,8 +118,6 @@ namespace UnityEngine
 		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
 		internal virtual Bounds WorldBounds => new Bounds(transform.position, transform.lossyScale);
-
-		public Bounds bounds => WorldBounds;
 	}
 
 	public class BoxCollider : Collider
@@ -273,9 +263,6 @@ namespace UnityEngine
 			}
 			return hit.collider != null;
 		}
-
-		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			Raycast(ray, out _, maxDistance, layerMask);
 
 		private static bool Intersect(Ray ray, Bounds box, out float distance)
 		{

@@ -3,8 +3,6 @@
 // Nothing is drawn: there is no renderer.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
 
 namespace UnityEngine
@@ -33,7 +31,6 @@ namespace UnityEngine
 		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public Color backgroundColor = Color.black;
 
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
@@ -92,7 +89,6 @@ namespace UnityEngine
 	{
 		[SerializeField] private Material[] _materials = new Material[0];
 		[SerializeField] private bool _enabled = true;
-		private bool _instanced;
 
 		public bool enabled
 		{
@@ -101,11 +97,6 @@ namespace UnityEngine
 		}
 
 		public bool isVisible { get; internal set; }
-
-		/// <summary>
-		/// A box of the object's scale around its position.
-		/// </summary>
-		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 
 		public Material sharedMaterial
 		{
@@ -116,39 +107,7 @@ namespace UnityEngine
 		public Material[] sharedMaterials
 		{
 			get => _materials;
-			set
-			{
-				_materials = value;
-				_instanced = false;
-			}
-		}
-
-		/// <summary>
-		/// This renderer's own copies of its materials, made on first use.
-		/// </summary>
-		public Material[] materials
-		{
-			get
-			{
-				if (!_instanced)
-				{
-					_materials = _materials.Select(m => m == null ? null : new Material(m)).ToArray();
-					_instanced = true;
-				}
-				return _materials;
-			}
-			set => sharedMaterials = value;
-		}
-
-		public Material material
-		{
-			get
-			{
-				if (_materials.Length == 0)
-					_materials = new[] { new Material((Shader)null) };
-				return materials[0];
-			}
-			set => sharedMaterial = value;
+			set => _materials = value;
 		}
 
 		internal static void UpdateVisibility()
@@ -205,11 +164,10 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name) => new Shader { name = name };
 	}
 
 	/// <summary>
-	/// Named shader values; a copy made from another starts with its values.
+	/// Named shader values.
 	/// </summary>
 	public class Material : Object
 	{
@@ -217,17 +175,7 @@ namespace UnityEngine
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 		}
-
-		public Material(Material source)
-		{
-			name = source.name;
-			shader = source.shader;
-			_values = new Dictionary<string, object>(source._values);
-		}
-
-		public Shader shader { get; set; }
 
 		public Color color
 		{
@@ -244,24 +192,13 @@ namespace UnityEngine
 		public void SetColor(string name, Color value) => _values[name] = value;
 		public Color GetColor(string name) => _values.TryGetValue(name, out object v) ? (Color)v : Color.white;
 		public void SetVector(string name, Vector4 value) => _values[name] = value;
-		public void SetFloat(string name, float value) => _values[name] = value;
-		public float GetFloat(string name) => _values.TryGetValue(name, out object v) ? (float)v : 0f;
 		public void SetInt(string name, int value) => _values[name] = (float)value;
-	}
-
-	public enum LightType
-	{
-		Spot,
-		Directional,
-		Point
 	}
 
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
 		public float intensity = 1f;
-		public float range = 10f;
-		public LightType type = LightType.Point;
 	}
 
 	/// <summary>
@@ -340,18 +277,10 @@ namespace UnityEngine
 		PVRTC_RGB4 = 32
 	}
 
-	public enum FilterMode
-	{
-		Point,
-		Bilinear,
-		Trilinear
-	}
-
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; }
 	}
 
 	/// <summary>
@@ -383,60 +312,6 @@ namespace UnityEngine
 			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
 			return true;
 		}
-
-		/// <summary>
-		/// A blank PNG of this size.
-		/// </summary>
-		public byte[] EncodeToPNG()
-		{
-			MemoryStream png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-			byte[] header = new byte[13];
-			WriteInt(header, 0, width);
-			WriteInt(header, 4, height);
-			header[8] = 8;
-			header[9] = 2;
-			Chunk(png, "IHDR", header);
-			MemoryStream raw = new MemoryStream();
-			using (ZLibStream zlib = new ZLibStream(raw, CompressionLevel.Optimal, true))
-				for (int y = 0; y < height; y++)
-					zlib.Write(new byte[1 + width * 3], 0, 1 + width * 3);
-			Chunk(png, "IDAT", raw.ToArray());
-			Chunk(png, "IEND", new byte[0]);
-			return png.ToArray();
-		}
-
-		private static void WriteInt(byte[] buffer, int offset, int value)
-		{
-			buffer[offset] = (byte)(value >> 24);
-			buffer[offset + 1] = (byte)(value >> 16);
-			buffer[offset + 2] = (byte)(value >> 8);
-			buffer[offset + 3] = (byte)value;
-		}
-
-		private static uint Crc32(byte[] data)
-		{
-			uint crc = 0xFFFFFFFF;
-			foreach (byte b in data)
-			{
-				crc ^= b;
-				for (int k = 0; k < 8; k++)
-					crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-			}
-			return ~crc;
-		}
-
-		private static void Chunk(Stream png, string type, byte[] data)
-		{
-			byte[] length = new byte[4];
-			WriteInt(length, 0, data.Length);
-			png.Write(length, 0, 4);
-			byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-			png.Write(body, 0, body.Length);
-			byte[] crc = new byte[4];
-			WriteInt(crc, 0, (int)Crc32(body));
-			png.Write(crc, 0, 4);
-		}
 	}
 
 	public enum RenderTextureFormat
@@ -455,8 +330,6 @@ namespace UnityEngine
 		}
 
 		public RenderTextureFormat format { get; }
-
-		public static RenderTexture active { get; set; }
 
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default) =>
 			new RenderTexture(width, height, depthBuffer, format);
@@ -483,12 +356,7 @@ namespace UnityEngine
 	/// </summary>
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-			new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { name = texture?.name };
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot);
 	}

@@ -83,7 +83,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) => _listeners.Add(call);
 		public void RemoveListener(UnityAction call) => _listeners.Remove(call);
-		public void RemoveAllListeners() => _listeners.Clear();
 
 		public void Invoke()
 		{
@@ -98,7 +97,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
 		public void RemoveListener(UnityAction<T0> call) => _listeners.Remove(call);
-		public void RemoveAllListeners() => _listeners.Clear();
 
 		public void Invoke(T0 arg0)
 		{
@@ -138,9 +136,7 @@ namespace UnityEngine.EventSystems
 	/// </summary>
 	public class PointerEventData : BaseEventData
 	{
-		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
 	}
 
 	public interface IEventSystemHandler
@@ -174,33 +170,21 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
-
-		public RectTransform rectTransform => transform as RectTransform;
 	}
 
 	public class MaskableGraphic : Graphic
 	{
 	}
 
-	public enum TextAnchor
-	{
-		UpperLeft,
-		MiddleCenter = 4
-	}
-
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
 		public int fontSize = 14;
-		public TextAnchor alignment;
 	}
 
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
-		public Material material;
 	}
 
 	/// <summary>
