@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's audio: the one-shot and hero sounds (Sounds) and the music (Music). Init makes this
-/// the Instance, initialises both and applies the saved SoundsStatus. The music can be silenced
-/// with a fade that runs in unscaled time, so it also works while the game is paused.
+/// the Instance and initialises both. The music can be silenced with a fade that runs in unscaled
+/// time, so it also works while the game is paused.
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
@@ -14,10 +14,7 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	public enum SoundsStatus
 	{
-		SoundsAndMusic = 0,
-		OnlySounds = 1,
-		OnlyMusic = 2,
-		Silence = 3
+		SoundsAndMusic = 0
 	}
 
 	#region variables
@@ -34,7 +31,6 @@ public class AudioManager : MonoBehaviour
 		Instance = this;
 		Sounds.Init();
 		Music.Init();
-		ApplySoundsStatus(SimpleSingelton<SaveDataFile>.Instance.Data.SoundsAndMusic);
 	}
 	#endregion
 	#region public methods
@@ -81,19 +77,6 @@ public class AudioManager : MonoBehaviour
 		}
 		Music.Volume = target;
 		_fadeMusic = null;
-	}
-
-	/// <summary>
-	/// Mutes every AudioSource under Sounds, so the music must not sit under the SoundsController.
-	/// </summary>
-	private void ApplySoundsStatus(SoundsStatus status)
-	{
-		Music.IsMuted = status == SoundsStatus.OnlySounds || status == SoundsStatus.Silence;
-
-		bool isSoundsMuted = status == SoundsStatus.OnlyMusic || status == SoundsStatus.Silence;
-		AudioSource[] sources = Sounds.GetComponentsInChildren<AudioSource>(true);
-		for (int i = 0; i < sources.Length; i++)
-			sources[i].mute = isSoundsMuted;
 	}
 	#endregion
 	#region propeties

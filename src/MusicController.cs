@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Plays one music track at a time: the menu loop, the run loop or the death music. The tracks are
-/// Sound children, initialised by LifeCycleContainer.Init like the SoundsController's. Volume and
-/// IsMuted scale or mute all tracks; AudioManager drives them.
+/// Sound children, initialised by LifeCycleContainer.Init like the SoundsController's. Volume
+/// scales all tracks; AudioManager drives it.
 /// </summary>
 public class MusicController : LifeCycleContainer
 {
@@ -15,7 +15,6 @@ public class MusicController : LifeCycleContainer
 	private Sound[] _tracks;
 	private float[] _baseVolumes;
 	private float _volume = 1f;
-	private bool _isMuted;
 	#endregion
 	#region init
 	/// <summary>
@@ -78,10 +77,7 @@ public class MusicController : LifeCycleContainer
 	private void Apply()
 	{
 		for (int i = 0; i < _tracks.Length; i++)
-		{
 			_tracks[i].soundSource.volume = _baseVolumes[i] * _volume;
-			_tracks[i].soundSource.mute = _isMuted;
-		}
 	}
 	#endregion
 	#region propeties
@@ -94,19 +90,6 @@ public class MusicController : LifeCycleContainer
 		set
 		{
 			_volume = value;
-			Apply();
-		}
-	}
-
-	/// <summary>
-	/// Set from the saved SoundsStatus; independent of Volume.
-	/// </summary>
-	public bool IsMuted
-	{
-		get { return _isMuted; }
-		set
-		{
-			_isMuted = value;
 			Apply();
 		}
 	}

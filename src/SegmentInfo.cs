@@ -22,13 +22,11 @@ public class SegmentInfo
     }
 
     /// <summary>
-    /// Grades named by the cards' segment lists; Relax and Tutorial segments are Easy.
+    /// The grade named by the cards' segment lists and the segment files.
     /// </summary>
     public enum DifficultySegmentType
     {
-        Easy,
-        Medium,
-        Hard
+        Easy
     }
 
     public string Name;

@@ -16,8 +16,6 @@ namespace Notifications
         /// </summary>
         List<Notification> ScheduledLocalNotifications { get; }
 
-        void CancelAllNotifications();
-
         void EraseBadgeCount();
 
         void AskPermissions();
