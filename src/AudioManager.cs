@@ -47,7 +47,7 @@ public class AudioManager : MonoBehaviour
 		}
 
 		float target = silence ? 0f : 1f;
-		if (time <= 0f || !gameObject.activeInHierarchy)
+		if (time <= 0f)
 			Music.Volume = target;
 		else
 			_fadeMusic = StartCoroutine(FadeMusic(target, time));

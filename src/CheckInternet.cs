@@ -7,8 +7,6 @@ using UnityEngine;
 /// </summary>
 public class CheckInternet : MonoBehaviour
 {
-    private bool _isRunning;
-
     public static bool IsConnectedToInternet
     {
         get;
@@ -27,47 +25,21 @@ public class CheckInternet : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts a check unless one is running. On an inactive object, which cannot run a coroutine,
-    /// the answer is read at once.
+    /// Starts a check unless one is running.
     /// </summary>
     public void Check()
     {
         if (IsChecking)
             return;
 
-        if (!gameObject.activeInHierarchy)
-        {
-            ReadReachability();
-            return;
-        }
-
         IsChecking = true;
-        _isRunning = true;
         StartCoroutine(Checking());
     }
 
     private IEnumerator Checking()
     {
         yield return null;
-        ReadReachability();
-        _isRunning = false;
-        IsChecking = false;
-    }
-
-    private void ReadReachability()
-    {
         IsConnectedToInternet = Application.internetReachability != NetworkReachability.NotReachable;
-    }
-
-    /// <summary>
-    /// Disabling the object stops its running check; IsChecking must not stay true.
-    /// </summary>
-    private void OnDisable()
-    {
-        if (!_isRunning)
-            return;
-
-        _isRunning = false;
         IsChecking = false;
     }
 }

@@ -11,7 +11,7 @@ public class HeroSound : LifeCycleContainer
 {
 	/// <summary>
 	/// One hero's sounds. HeroName is the hero prefab's name; a hero WithoutMusic brings its own
-	/// music, so the run loop is not played for it. Any Sound may be left empty.
+	/// music, so the run loop is not played for it.
 	/// </summary>
 	[Serializable]
 	public class HeroSoundSet
@@ -54,7 +54,7 @@ public class HeroSound : LifeCycleContainer
 
 	public void PlayHit()
 	{
-		if (_current != null && _current.Hit != null)
+		if (_current != null)
 			_current.Hit.Play(false);
 	}
 
@@ -63,13 +63,13 @@ public class HeroSound : LifeCycleContainer
 	/// </summary>
 	public void PlayIdle()
 	{
-		if (_current != null && _current.Idle != null)
+		if (_current != null)
 			_current.Idle.Play(true);
 	}
 
 	public void PlayIdleVar()
 	{
-		if (_current != null && _current.IdleVar != null)
+		if (_current != null)
 			_current.IdleVar.Play(false);
 	}
 
@@ -78,9 +78,9 @@ public class HeroSound : LifeCycleContainer
 		if (_current == null)
 			return;
 
-		StopSound(_current.Hit);
-		StopSound(_current.Idle);
-		StopSound(_current.IdleVar);
+		_current.Hit.Stop();
+		_current.Idle.Stop();
+		_current.IdleVar.Stop();
 	}
 
 	/// <summary>
@@ -97,17 +97,8 @@ public class HeroSound : LifeCycleContainer
 	}
 	#endregion
 	#region private methods
-	private void StopSound(Sound sound)
-	{
-		if (sound != null)
-			sound.Stop();
-	}
-
 	private void PauseSound(Sound sound, bool isPause)
 	{
-		if (sound == null)
-			return;
-
 		if (isPause)
 			sound.Stop(true);
 		else

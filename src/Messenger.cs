@@ -6,7 +6,6 @@
  */
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// A Messenger listener with no arguments.
@@ -109,41 +108,21 @@ public static class Messenger
 
     #region Private Methods
 
-    /// <summary>
-    /// A listener whose signature differs from the event's earlier listeners is not added; the
-    /// mismatch is logged.
-    /// </summary>
     private static void Add(string eventType, Delegate handler)
     {
         Delegate listeners;
         _eventTable.TryGetValue(eventType, out listeners);
-        if (listeners != null && listeners.GetType() != handler.GetType())
-        {
-            Debug.LogErrorFormat("Messenger: listener {0} for \"{1}\" does not match the event's listeners {2}",
-                handler.GetType(), eventType, listeners.GetType());
-            return;
-        }
-
         _eventTable[eventType] = Delegate.Combine(listeners, handler);
     }
 
     /// <summary>
-    /// Null when nobody listens. A broadcast whose arguments do not match the listeners' signature
-    /// reaches no one and is logged.
+    /// Null when nobody listens.
     /// </summary>
     private static T GetListeners<T>(string eventType) where T : Delegate
     {
         Delegate listeners;
-        if (!_eventTable.TryGetValue(eventType, out listeners))
-            return null;
-
-        T callback = listeners as T;
-        if (callback == null)
-        {
-            Debug.LogErrorFormat("Messenger: broadcast {0} for \"{1}\" does not match its listeners {2}",
-                typeof(T), eventType, listeners.GetType());
-        }
-        return callback;
+        _eventTable.TryGetValue(eventType, out listeners);
+        return listeners as T;
     }
 
     #endregion Private Methods
