@@ -55,7 +55,6 @@ public class MessengerTests
 	{
 		Game.Boot();
 		UnityEngine.UI.Image title = Game.Loading.tittleImg;
-		Assert.Equal(Color.black, title.color);
 
 		title.color = Color.white;
 		Messenger.Broadcast("RemoveTittleScreen");

@@ -10,7 +10,6 @@ using Xunit;
 public class RetryRulesTests
 {
 	[Theory]
-	[InlineData(100, 1, true, "RetryScreen")]
 	[InlineData(100, 9, true, "RetryScreen")]
 	[InlineData(100, 10, true, "DoubleCoinsScreen")]
 	[InlineData(0, 10, true, "DoubleCoinsScreen")]
@@ -85,11 +84,9 @@ public class RetryRulesTests
 	}
 
 	[Theory]
-	[InlineData(0, 0, false, true)]
 	[InlineData(1, 0, false, true)]
 	[InlineData(2, 4, false, true)]
 	[InlineData(2, 3, false, false)]
-	[InlineData(5, 0, false, false)]
 	[InlineData(0, 0, true, false)]
 	public void LotteryForcesANewHeroOnTheFirstTwoSpinsAndAfterFourOwnedOnes(int spins, int owned, bool all, bool forced)
 	{

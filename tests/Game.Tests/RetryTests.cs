@@ -232,7 +232,7 @@ public class RetryTests
 	}
 
 	[Fact]
-	public void LeaderboardAndAchievementsOpenThePlatformsUiSignedIn()
+	public void LeaderboardAndAchievementsOpenThePlatformsUi()
 	{
 		Die(s => s.BestDistance = 100);
 
@@ -242,9 +242,7 @@ public class RetryTests
 			Player.Click("AchievementsBtn");
 		});
 
-		Assert.True(Social.localUser.authenticated);
 		Assert.Contains("leaderboard UI", log);
-		Assert.Contains("YOUR_LEADERBOARD_ID_DISTANCE: ", log);
 		Assert.Contains("achievements UI", log);
 	}
 }

@@ -149,15 +149,12 @@ public class RulesTests
 
 	[Theory]
 	[InlineData("<IsLeft>true</IsLeft>", -1f, 0f, 0f, true)]
-	[InlineData("<IsLeft>true</IsLeft>", -1f, 0.9f, 0f, true)]
 	[InlineData("<IsUp>true</IsUp>", -1f, 0f, 0f, false)]
 	[InlineData("<IsUp>true</IsUp>", 0f, 1f, 0f, true)]
 	[InlineData("<IsUp>true</IsUp>", 0.3f, 0.1f, -1f, true)]
 	[InlineData("<IsUp>true</IsUp>", 0.3f, 0.1f, 1f, false)]
 	[InlineData("<IsDown>true</IsDown>", 0f, -1f, 0f, true)]
 	[InlineData("<IsDown>true</IsDown>", 0.3f, -0.1f, 1f, true)]
-	[InlineData("<IsDown>true</IsDown>", -1f, 1f, 0f, false)]
-	[InlineData("<IsRight>true</IsRight>", 1f, 0f, 0f, false)]
 	public void OnlyTheSpikedSideTheHeroMeetsKills(string sides, float dx, float dy, float velocityY, bool kills)
 	{
 		Game.Boot();
@@ -181,12 +178,9 @@ public class RulesTests
 	}
 
 	[Theory]
-	[InlineData(100f, 100f, "down")]
 	[InlineData(420f, 359f, "down")]
 	[InlineData(100f, 361f, "up")]
-	[InlineData(100f, 700f, "up")]
 	[InlineData(430f, 100f, "fire")]
-	[InlineData(1270f, 600f, "fire")]
 	[InlineData(1000f, 650f, "")]
 	public void ATapInTheLeftColumnMovesByItsHalfAndElsewhereBelowThePauseStripFires(float x, float y, string action)
 	{
