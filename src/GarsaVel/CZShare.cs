@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using UnityEngine;
 
@@ -22,10 +23,16 @@ namespace GarsaVel
 			#endif
 
 			var go = new GameObject( "CZShare" );
-			go.AddComponent<CZShareMonoBehaviour>();
+			_behaviour = go.AddComponent<CZShareMonoBehaviour>();
 		}
 
 		private static ICZShare _delegate;
+		private static CZShareMonoBehaviour _behaviour;
+
+		private static String ShareImagePath
+		{
+			get { return Path.Combine( Application.persistentDataPath, SHARE_IMAGE_RELATIVE_PATH ); }
+		}
 
 		/// <summary>
 		/// Shares text
@@ -38,8 +45,8 @@ namespace GarsaVel
 
 		private static void ShareLastTempImage()
 		{
-			if (File.Exists( SHARE_IMAGE_RELATIVE_PATH )) {
-				ShareImage( SHARE_IMAGE_RELATIVE_PATH );
+			if (File.Exists( ShareImagePath )) {
+				ShareImage( ShareImagePath );
 			}
 		}
 
@@ -58,11 +65,21 @@ namespace GarsaVel
 		}
 
 		/// <summary>
-		/// Creates screenshot in an temp folder and pass it to Share
+		/// Creates screenshot in an temp folder and pass it to Share once it is written. The old
+		/// file is deleted first, as the screenshot is written later, after the frame ends.
 		/// </summary>
 		public static void TakeScreenshotAndShare()
 		{
+			File.Delete( ShareImagePath );
 			Application.CaptureScreenshot( SHARE_IMAGE_RELATIVE_PATH );
+			_behaviour.StartCoroutine( ShareWhenWritten() );
+		}
+
+		private static IEnumerator ShareWhenWritten()
+		{
+			while (!File.Exists( ShareImagePath )) {
+				yield return null;
+			}
 			ShareLastTempImage();
 		}
 
