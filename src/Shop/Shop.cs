@@ -365,9 +365,9 @@ namespace Shop
                 return;
 
             var modelName = GetItemInfo(model.ID).IapID;
-            // IndexOf returns -1 when the IapID lacks "_madaces", and Substring then throws before
-            // the hero is saved.
-            var heroName = modelName.Substring(0, modelName.IndexOf("_madaces"));
+            // An IapID without "_madaces" is the hero name as a whole.
+            var markerIndex = modelName.IndexOf("_madaces");
+            var heroName = markerIndex < 0 ? modelName : modelName.Substring(0, markerIndex);
 
             _saveData.HeroBuyAt(model.ID);
             // Saves straight away so the unlock survives even if the app is closed right after.
