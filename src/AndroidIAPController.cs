@@ -98,7 +98,9 @@ public class AndroidIAPController : IIAPController
 	void OnPurchaseSucceededEvent(GooglePurchase purchase)
 	{
 		Debug.Log(string.Format("OnPurchaseSucceededEvent: {0}", purchase.productId));
-		PurchaseHandler(true, _products[purchase.productId]);
+		IAPInfo iap;
+		if (_products.TryGetValue(purchase.productId, out iap))
+			PurchaseHandler(true, iap);
 	}
 
 	private void PurchaseHandler(bool success, IAPInfo iap)
@@ -115,11 +117,15 @@ public class AndroidIAPController : IIAPController
 
 	public void RestorePurchases()
 	{
-		// Add listeners
-		GoogleIABManager.queryInventorySucceededEvent += OnRestoreEvent;
-		GoogleIABManager.queryInventoryFailedEvent += OnRestoreEventFailed;
 		if (isWork)
+		{
+			// Add listeners
+			GoogleIABManager.queryInventorySucceededEvent += OnRestoreEvent;
+			GoogleIABManager.queryInventoryFailedEvent += OnRestoreEventFailed;
 			GoogleIAB.queryInventory(_iaps);
+		}
+		else
+			OnRestoreEventFailed("Billing is not supported");
 	}
 
 	private void OnRestoreEvent(List<GooglePurchase> purchases, List<GoogleSkuInfo> products)
