@@ -87,6 +87,11 @@ public class BestResultScreen : GameScreen
             OpenNextScreen();
     }
 
+    void OnDestroy()
+    {
+        CZShareMonoBehaviour.ActivityWasCompleted -= OnActivityWasCompleted;
+    }
+
     public override void WhenShowScreen()
     {
         base.WhenShowScreen();

@@ -21,8 +21,8 @@ public class FPS : MonoBehaviour
     /// </summary>
     void Update()
     {
-        timeleft -= Time.deltaTime;
-        accum += Time.timeScale / Time.deltaTime;
+        timeleft -= Time.unscaledDeltaTime;
+        accum += Time.timeScale / Time.unscaledDeltaTime;
         ++frames;
 
         if (timeleft <= 0.0)

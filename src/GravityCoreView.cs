@@ -119,6 +119,7 @@ public class GravityCoreView : MonoBehaviour
         // TimeExplosion.
         Glow.transform.localScale = Vector3.one * MaxExplosionScaleGlow;
         float alfha = GlowColor.a;
+        tempGlowColor = ExplosionColor;
 
         BackMaterial.SetColor(NameMaterialMainColor, BackAfterColor);
 

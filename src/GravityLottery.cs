@@ -353,7 +353,7 @@ public class GravityLottery : MonoBehaviour
             if (helpCorotine != null)
                 StopCoroutine(helpCorotine);
 
-            StartCoroutine(ViewHelp());
+            helpCorotine = StartCoroutine(ViewHelp());
         }
     }
 }

@@ -7,12 +7,14 @@ using UnityEngine;
 public class PokemonCub : MonoBehaviour
 {
     private Vector3 _startScale, _startPosition;
+    private Quaternion _startRotation;
     private Rigidbody _body;
 
     public void Init()
     {
         _startScale = transform.localScale;
         _startPosition = transform.localPosition;
+        _startRotation = transform.localRotation;
         _body = GetComponent<Rigidbody>();
     }
 
@@ -29,6 +31,7 @@ public class PokemonCub : MonoBehaviour
 
         transform.localScale = _startScale;
         transform.localPosition = _startPosition;
+        transform.localRotation = _startRotation;
         _body.velocity = Vector3.zero;
         _body.angularVelocity = Vector3.zero;
 

@@ -112,12 +112,9 @@ public class Spawner : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// countRoads / 2 is integer division here, so 5 roads with offset 1 give 3, not 3.5.
-    /// </summary>
     private void OnChangeCountRoads(int countRoads, float offsetY)
     {
-        _middleRoadY = countRoads / 2 + offsetY;
+        _middleRoadY = countRoads / 2f + offsetY;
         _offsetY = offsetY;
     }
 

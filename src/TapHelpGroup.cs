@@ -10,8 +10,6 @@ public class TapHelpGroup : HelpGroup
     public override void StartView(bool isViewFire)
     {
         base.StartView(isViewFire);
-        // The button is never hidden here, so it stays on from an earlier show.
-        if (isViewFire)
-            btn.SetActive(isViewFire);
+        btn.SetActive(isViewFire);
     }
 }
