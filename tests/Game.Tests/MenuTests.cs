@@ -3,8 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18 (pause), 19 (settings), 22 (level editor) and 24 (sound), each through the World scene as the
-/// player drives it.
+/// Pause, settings, the level editor and sound, each through the World scene as the player drives it.
 /// </summary>
 public class MenuTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the retry jobs rest on: the screen chosen after a death, the launch sequence with its
+/// The rules the retry screen rests on: the screen chosen after a death, the launch sequence with its
 /// centre offers and gift amounts, and the lottery's forcing of a new hero.
 /// </summary>
 public class RetryRulesTests

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 12 to 17 and 20: the retry screen after a run and what it offers: quick start, the gift, the hero
+/// The retry screen after a run and what it offers: quick start, the gift, the hero
 /// lottery, rewarded ads, triple coins, the best result with its share, the leaderboard and achievements.
 /// </summary>
 public class RetryTests

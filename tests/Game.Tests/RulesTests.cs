@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules jobs 5 to 11 rest on: level generation, roads, spiked sides and the touch areas.
+/// The rules a run rests on: level generation, roads, spiked sides and the touch areas.
 /// </summary>
 public class RulesTests
 {

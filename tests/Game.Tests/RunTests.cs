@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 5 to 11: a run of a small segment written here, played through the World scene.
+/// A run of a small segment written here, played through the World scene.
 /// </summary>
 public class RunTests
 {

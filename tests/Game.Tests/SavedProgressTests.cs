@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 23: coins, best distance, owned heroes and sessions survive a restart; an unreadable save is reset.
+/// Coins, best distance, owned heroes and sessions survive a restart; an unreadable save is reset.
 /// </summary>
 public class SavedProgressTests
 {

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 2, 3, 4 and 21: the hero shop (browse, unlock a free hero, play a hero, from the retry screen and
+/// The hero shop (browse, unlock a free hero, play a hero, from the retry screen and
 /// back); the scroll grid's snapping; the achievement progress the shop and the runs report.
 /// </summary>
 public class ShopTests

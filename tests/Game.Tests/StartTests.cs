@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 1: the World scene boots to the open shop on the current hero.
+/// The World scene boots to the open shop on the current hero.
 /// </summary>
 public class StartTests
 {
