@@ -146,18 +146,18 @@ public class BaseDataLevel : MonoBehaviour
     }
     public List<SegmetWithCard> GetSegmentsWithCardsFromRound(StageElementOfRoundInfo stageOfRound, CardInfo.DifficultyCardType difficulty)
     {
-        int tries; int tries2; int ri;
+        int tries; int cardTries; int roadIndex;
 
         CardInfo card = null;
         SegmentData segment = null;
         _segmentsWithCards.Clear();
         // Picks one of the round's allowed road counts at random. Every segment of this round uses
         // that count.
-        ri = UnityEngine.Random.Range(0, stageOfRound.SelectedRoads.Count);
+        roadIndex = UnityEngine.Random.Range(0, stageOfRound.SelectedRoads.Count);
         SegmentInfo.DifficultySegmentType
             dificultySegment;
             
-        int numberSegments = stageOfRound.SelectedRoads[ri];
+        int countRoads = stageOfRound.SelectedRoads[roadIndex];
             
         if (_lastSegment != null)
         {
@@ -165,11 +165,11 @@ public class BaseDataLevel : MonoBehaviour
              tries = 0;
             // Up to five redraws try to move away from the previous segment's road count. A round
             // whose only choice matches keeps that count.
-            while (numberSegments == _lastSegment.Segment.CountRoads && tries < 5)
+            while (countRoads == _lastSegment.Segment.CountRoads && tries < 5)
             {
                 tries++;
-                ri = UnityEngine.Random.Range(0, stageOfRound.SelectedRoads.Count);
-                numberSegments = stageOfRound.SelectedRoads[ri];
+                roadIndex = UnityEngine.Random.Range(0, stageOfRound.SelectedRoads.Count);
+                countRoads = stageOfRound.SelectedRoads[roadIndex];
             }
             // A jump entry separates this round from the previous one whenever a segment was
             // placed before it. The tutorial does not count, because it does not set _lastSegment.
@@ -182,12 +182,12 @@ public class BaseDataLevel : MonoBehaviour
             for (int i = 0; i < countElements; i++)
             {
                 card = bdCards.GetCard(difficulty, stageOfRound.ElementStage);
-                tries2 = 0;
+                cardTries = 0;
                 // Up to five redraws avoid repeating the previous card, compared by the ID set in
                 // BaseDataCards.Init.
-                while (_lastCard != null && card.ID == _lastCard.ID && tries2 < 5)
+                while (_lastCard != null && card.ID == _lastCard.ID && cardTries < 5)
                 {
-                    tries2++;
+                    cardTries++;
                     card = bdCards.GetCard(difficulty, stageOfRound.ElementStage);
                 }
                 _lastCard = card;
@@ -205,21 +205,21 @@ public class BaseDataLevel : MonoBehaviour
                 {
                     dificultySegment = card.Segments[segmentID];
                     //дорожки
-                    segment = bdSegments.GetSegment(SegmentInfo.ModeSegmentType.Simple, dificultySegment, numberSegments);
+                    segment = bdSegments.GetSegment(SegmentInfo.ModeSegmentType.Simple, dificultySegment, countRoads);
                     tries = 0;
                     // The same five-redraw check avoids repeating the previous segment by ID,
                     // including across the boundary between rounds.
                     while (_lastSegment != null && segment.ID == _lastSegment.ID && tries < 5)
                     {
                         tries++;
-                        segment = bdSegments.GetSegment(SegmentInfo.ModeSegmentType.Simple, dificultySegment, numberSegments);
+                        segment = bdSegments.GetSegment(SegmentInfo.ModeSegmentType.Simple, dificultySegment, countRoads);
                     }
                     _lastSegment = segment;
                     _segmentsWithCards.Add(GetSegmetWithCard(segment, card, stageOfRound.Velocity));
 
                     if (isRelax && segmentID == relaxIndex)
                     {
-                        segment = bdSegments.GetSegment(SegmentInfo.ModeSegmentType.Relax, SegmentInfo.DifficultySegmentType.Easy, numberSegments);
+                        segment = bdSegments.GetSegment(SegmentInfo.ModeSegmentType.Relax, SegmentInfo.DifficultySegmentType.Easy, countRoads);
                         _segmentsWithCards.Add(GetSegmetWithCard(segment, card, stageOfRound.Velocity));
                     }
                 }

@@ -14,7 +14,7 @@ public class BaseDataSegments : MonoBehaviour
     public TextAsset[] SegmentsXML;
 
     private Dictionary<string, List<SegmentData>> _tableSegments;
-    private Dictionary<string, int> _tableRandomSeedSegments;
+    private Dictionary<string, int> _tableSegmentCursors;
 
     #endregion Fields 
 
@@ -30,7 +30,7 @@ public class BaseDataSegments : MonoBehaviour
         string key;
         int id = 0;
         _tableSegments = new Dictionary<string, List<SegmentData>>();
-        _tableRandomSeedSegments = new Dictionary<string, int>();
+        _tableSegmentCursors = new Dictionary<string, int>();
         for (int i = 0; i < SegmentsXML.Length; i++)
         {
             txtAssetXMLSegment = SegmentsXML[i];
@@ -41,7 +41,7 @@ public class BaseDataSegments : MonoBehaviour
             if (!_tableSegments.ContainsKey(key))
             {
                 _tableSegments.Add(key, new List<SegmentData>(32));
-                _tableRandomSeedSegments.Add(key, 0);
+                _tableSegmentCursors.Add(key, 0);
             }
             // IDs are unique across all buckets. BaseDataLevel uses them to avoid placing the same
             // segment twice in a row.
@@ -69,17 +69,17 @@ public class BaseDataSegments : MonoBehaviour
         string key = GetKey(mode, difficulty, countRoads);
         // A combination with no loaded segment has no key, so this lookup throws.
         List<SegmentData> segments = _tableSegments[key];
-        int seed = _tableRandomSeedSegments[key];
+        int cursor = _tableSegmentCursors[key];
         // With 3 segments, the cursor returns indices 0, 1 and 2, then reshuffles and starts again
         // at 0.
-        if (seed >= segments.Count)
+        if (cursor >= segments.Count)
         {
             segments.Shuffle();
-            seed = 0;
+            cursor = 0;
         }
-        _tableRandomSeedSegments[key] = seed + 1;
+        _tableSegmentCursors[key] = cursor + 1;
 
-        return segments[seed];
+        return segments[cursor];
     }
     #endregion Private Methods 
 }

@@ -11,7 +11,7 @@ public class BulletFullCounter : LifeCycleContainer
 
     private RectTransform _rectTrans;
     private UnityEngine.UI.Image[] _bulletsImage;
-    private BulletIcon[] _bulletsRect;
+    private BulletIcon[] _bulletIcons;
    
     private int _maxBullets;
 
@@ -23,9 +23,9 @@ public class BulletFullCounter : LifeCycleContainer
         // The capacity is the number of children; every child needs a BulletIcon and an Image.
         _maxBullets = _rectTrans.childCount;
         _bulletsImage = new UnityEngine.UI.Image[_maxBullets];
-        _bulletsRect = new BulletIcon[_maxBullets];
+        _bulletIcons = new BulletIcon[_maxBullets];
         for(var i = 0; i < _maxBullets; i++) {
-            _bulletsRect[i] = _rectTrans.GetChild(i).gameObject.GetComponent<BulletIcon>();
+            _bulletIcons[i] = _rectTrans.GetChild(i).gameObject.GetComponent<BulletIcon>();
             _bulletsImage[i] = _rectTrans.GetChild(i).gameObject.GetComponent<UnityEngine.UI.Image>();
         }
      
@@ -46,7 +46,7 @@ public class BulletFullCounter : LifeCycleContainer
                     _bulletsImage[i].sprite = EmptyBullet;
          
             // Every icon stops blinking first, so only the last filled slot keeps blinking.
-            _bulletsRect[i].DisableBlink();
+            _bulletIcons[i].DisableBlink();
         }
 
         // The highest filled slot blinks; with zero bullets none do. A count above capacity would
@@ -54,7 +54,7 @@ public class BulletFullCounter : LifeCycleContainer
         i = count - 1;
         if (i >= 0)
         {
-            _bulletsRect[i].Blink();
+            _bulletIcons[i].Blink();
         }
     }
 

@@ -9,8 +9,8 @@ using Random = UnityEngine.Random;
 /// </summary>
 public class BulletIcon : MonoBehaviour, ILifeCycle
 {
-    private const float TimeAppear1 = 0.15f;
-    private const float TimeAppear2 = 0.25f;
+    private const float TimeGrow = 0.15f;
+    private const float TimeShrink = 0.25f;
     private const float TimeWaitBlink = 0.2f;
     /// <summary>
     /// Peak extra scale, so the icon reaches 1.35 times its size.
@@ -82,15 +82,15 @@ public class BulletIcon : MonoBehaviour, ILifeCycle
         float t = 0;
 
         // Grows over 0.15 s, then shrinks back over 0.25 s.
-        for (t = 0; t <= TimeAppear1; t += Time.deltaTime)
+        for (t = 0; t <= TimeGrow; t += Time.deltaTime)
         {
-            rect.localScale = Easing.EaseOut((t) / TimeAppear1, EasingType.Sine) * deltaScale + Vector3.one;
+            rect.localScale = Easing.EaseOut((t) / TimeGrow, EasingType.Sine) * deltaScale + Vector3.one;
             yield return null;
         }
 
-        for (t = 0; t <= TimeAppear2; t += Time.deltaTime)
+        for (t = 0; t <= TimeShrink; t += Time.deltaTime)
         {
-            rect.localScale = Easing.EaseIn(1-(t) / TimeAppear2, EasingType.Sine) * deltaScale + Vector3.one;
+            rect.localScale = Easing.EaseIn(1-(t) / TimeShrink, EasingType.Sine) * deltaScale + Vector3.one;
             yield return null;
         }
 

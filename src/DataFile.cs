@@ -60,8 +60,8 @@ public class DataFile<T, U>: SimpleSingelton<U> where T : IData, new()  where U 
 
 	public void Load()
 	{
-		bool isNeedCreateNew = File.Exists(_filePath);
-		if (isNeedCreateNew)
+		bool isLoaded = File.Exists(_filePath);
+		if (isLoaded)
 		{
 			RijndaelManaged rm = new RijndaelManaged();
 			try
@@ -77,11 +77,11 @@ public class DataFile<T, U>: SimpleSingelton<U> where T : IData, new()  where U 
 			catch (Exception e)
 			{
 				Debug.LogErrorFormat("Unsupported file format, reset all data.\nIn file: {0} \nException: {1}", _filePath, e);
-				isNeedCreateNew = false;
+				isLoaded = false;
 			}
 		}
 
-		if (!isNeedCreateNew)
+		if (!isLoaded)
 		{
 			_data = new T();
 			Save();
