@@ -170,7 +170,7 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
             return null;
 
         isViewLottery = !isViewLottery;
-        if (isViewLottery && SimpleSingelton<SaveDataFile>.Instance.Data.Coins >= 100)
+        if (isViewLottery && SimpleSingelton<SaveDataFile>.Instance.Data.Coins >= BalanceData.CostLottery)
             return lotteryCenterButton;
         return null;
     }
@@ -225,12 +225,12 @@ public class CenterPopBtn : MonoBehaviour, ILifeCycle
         switch (reward)
         {
             case ADManager.RewardType.Coin:
-                _saveData.Coins += 20;
-                Messenger.Broadcast("OnIncreaseCountCoins", (int)_saveData.Coins, 20);
+                _saveData.Coins += BalanceData.EarnCoinsAd;
+                Messenger.Broadcast("OnIncreaseCountCoins", (int)_saveData.Coins, BalanceData.EarnCoinsAd);
                 SimpleSingelton<SaveDataFile>.Instance.Save();
                 break;
             case ADManager.RewardType.Boost:
-                _saveData.CountQuickStart += 5;
+                _saveData.CountQuickStart += BalanceData.EarnHyperJumpAd;
                 SimpleSingelton<SaveDataFile>.Instance.Save();
                 // The play buttons are refreshed only while the retry screen is active, so the new
                 // quick-start count appears on the quick-start button.

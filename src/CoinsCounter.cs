@@ -48,7 +48,7 @@ public class CoinsCounter : MonoBehaviour, ILifeCycle
         int startCount = count - differrence;
         // The count-up lasts about one second in all; a difference of zero divides by zero and the
         // loop does not run, and a negative one gives a negative wait.
-        float timeWait = 1f / differrence;
+        float timeWait = TimeIncrease / differrence;
         for (var i = 0; i < differrence; i++)
         {
             OnAddCoins(startCount + i);

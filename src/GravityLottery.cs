@@ -135,8 +135,8 @@ public class GravityLottery : MonoBehaviour
         // New heroes are forced during the first two spins (count 0 or 1), or after more than
         // three owned heroes in a row, but not once every hero is owned. For example, spin count 5
         // with bad sequence 4 forces a new hero.
-        var frameAgoLimit = stat.LotterySpinCount < 2;
-        frameAgoLimit |= stat.LotteryBadTrySequence > 3;
+        var frameAgoLimit = stat.LotterySpinCount < BalanceData.LotterySpinCountForNewHero;
+        frameAgoLimit |= stat.LotteryBadTrySequence > BalanceData.LotteryBadTrySequenceForNewHero;
         frameAgoLimit &= !(saveData.CountBoughtHeroes == knockDownHeroesCount);
 
         if(frameAgoLimit) // if remain afon 2 times, user will knowk down cool animal for sure
@@ -177,7 +177,7 @@ public class GravityLottery : MonoBehaviour
             // The 100-coin charge is taken before the draw. Opening a hero surprise is also what
             // moves the launch sequence past SecondLottery; a gift round at SecondLottery falls to
             // the default case.
-            saveData.Coins -= 100;
+            saveData.Coins -= BalanceData.CostLottery;
             if (saveData.LaunchType == SaveData.TypeLaunch.SecondLottery)
                 saveData.LaunchType = SaveData.TypeLaunch.ThirdPrize80;
 
@@ -242,7 +242,7 @@ public class GravityLottery : MonoBehaviour
                     break;
                 case SaveData.TypeLaunch.FivethPrizeBig:
 
-                    nextDate = now.AddMinutes(360d);
+                    nextDate = now.AddMinutes(BalanceData.TimeToNextGiftInMin);
                     wined = 120;
                     saveData.LaunchType = SaveData.TypeLaunch.Default;
 					heroTxt.text = "next_gift_1".TranslateAndDecorate();
@@ -250,8 +250,8 @@ public class GravityLottery : MonoBehaviour
                     break;
                 default:
                     
-                    nextDate = now.AddMinutes(360d);
-                    wined = UnityEngine.Random.Range(50, 120);
+                    nextDate = now.AddMinutes(BalanceData.TimeToNextGiftInMin);
+                    wined = UnityEngine.Random.Range(BalanceData.EarnMinCoinsGift, BalanceData.EarnMaxCoinsGift);
                     // The random amount is rounded down to a multiple of 5. Since Range leaves out
                     // 120, a roll of 87 gives 85, and the result is always between 50 and 115.
                     wined -= wined % 5;

@@ -9,12 +9,12 @@ public class GuideHor : SmartMoveBtn
 
     public override void Init()
     {
-        _startPos = new Vector2(0.165f, 0.5f);
+        _startPos = new Vector2(0.165f, HeroInputDetector.UpAndDownButtonsAnchor);
         base.Init();
 
         var sizeDelta = _rectTrans.sizeDelta;
         // Width is a third of the screen, matching the left input zone; 3 units tall.
-        sizeDelta.x = 0.33f * ScreensUI.ScreenRect.width;
+        sizeDelta.x = HeroInputDetector.MoveAndFireButtonsAnchor * ScreensUI.ScreenRect.width;
         sizeDelta.y = 3f;
         _rectTrans.sizeDelta = sizeDelta;
 

@@ -6,7 +6,7 @@ public class GuideVert : SmartMoveBtn
     public override void Init()
     {
         // Must be set before base Init.
-        _startPos = new Vector2(0.33f, 0.5f);
+        _startPos = new Vector2(HeroInputDetector.MoveAndFireButtonsAnchor, 0.5f);
         base.Init();
         SetPositionFromAnchor(_startPos);
 

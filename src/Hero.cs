@@ -96,13 +96,13 @@ public class Hero : MonoBehaviour
 		if (isQuickStart)
 		{
 			int bestDistance = (int)SimpleSingelton<SaveDataFile>.Instance.Data.BestDistance;
-			if (bestDistance >= 800.0)
+			if (bestDistance >= BalanceData.DistanceNecessary300)
 				speed = 3f;
-			else if (bestDistance >= 500.0)
+			else if (bestDistance >= BalanceData.DistanceNecessary200)
 				speed = 2f;
-			else if (bestDistance >= 250.0)
+			else if (bestDistance >= BalanceData.DistanceNecessary100)
 				speed = 1f;
-			BeginShield(4.25f);
+			BeginShield(BalanceData.DurationShieldHyperJump);
 		}
 
 		yield return StartCoroutine(_heroBody.StartGame(isQuickStart, 4.25f, speed));

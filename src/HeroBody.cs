@@ -133,7 +133,7 @@ public class HeroBody : MonoBehaviour
     {
         // The boost ends 0.2 s before the caller's time, so the Finish and Exit phases begin
         // slightly earlier.
-        _timeQuickStart = timeQuickStart - .2f;
+        _timeQuickStart = timeQuickStart - BalanceData.TimeShieldWait;
         _isQuickStart = isQuickStart;
 
         if (isQuickStart)
@@ -218,7 +218,7 @@ public class HeroBody : MonoBehaviour
                             _stateQuickStart = QuickStartState.Finish;
                             // Adding rather than assigning carries the overshoot of this step into
                             // the next phase's timer.
-                            _timeQuickStart += 1f;
+                            _timeQuickStart += BalanceData.TimeFinishQuickStart;
                             wind.emissionRate = 5;
                             cameraHero.SetActive(false);
                             _hero.View.ParticlesEnable = true;
@@ -230,8 +230,8 @@ public class HeroBody : MonoBehaviour
                         if (_timeQuickStart <= 0)
                         {
                             _stateQuickStart = QuickStartState.Exit;
-                            _speed.x = 2;
-                            _timeQuickStart += 1f;
+                            _speed.x = BalanceData.FinishSpeedQuickStart;
+                            _timeQuickStart += BalanceData.TimeExitQuickStart;
                             _hero.IsQuickStart = false;
                             trail.SetActive(false);
                         }
@@ -239,7 +239,7 @@ public class HeroBody : MonoBehaviour
                         {
                             // At the start of Finish the timer is near 1 and EaseIn(1) is 1,
                             // giving full quick speed; it falls to 2 as the timer reaches 0.
-                            _speed.x = 2f + (_quickSpeedX - 2f) * Utils.Easing.EaseIn(_timeQuickStart / 1f, Utils.EasingType.Quintic);
+                            _speed.x = BalanceData.FinishSpeedQuickStart + (_quickSpeedX - BalanceData.FinishSpeedQuickStart) * Utils.Easing.EaseIn(_timeQuickStart / BalanceData.TimeFinishQuickStart, Utils.EasingType.Quintic);
                         }
 
                         break;
@@ -253,7 +253,7 @@ public class HeroBody : MonoBehaviour
                         {
                             // Mirrors Finish: 1 - timer runs 0 to 1, so speed rises from 2 to
                             // _currentSpeed.x.
-                            _speed.x = 2f + (_currentSpeed.x - 2f) * Utils.Easing.EaseOut(1f - _timeQuickStart / 1f, Utils.EasingType.Quintic);
+                            _speed.x = BalanceData.FinishSpeedQuickStart + (_currentSpeed.x - BalanceData.FinishSpeedQuickStart) * Utils.Easing.EaseOut(1f - _timeQuickStart / BalanceData.TimeExitQuickStart, Utils.EasingType.Quintic);
                         }
 
                         break;
@@ -351,13 +351,13 @@ public class HeroBody : MonoBehaviour
                         
                         // Screen priority: new best above 150, then double coins if there are at
                         // least 10 coins, a connection and a rewarded video, otherwise retry.
-                        if (SimpleSingelton<SaveDataFile>.Instance.IsNewTop && (int)SimpleSingelton<SaveDataFile>.Instance.Data.BestDistance > 150)
+                        if (SimpleSingelton<SaveDataFile>.Instance.IsNewTop && (int)SimpleSingelton<SaveDataFile>.Instance.Data.BestDistance > BalanceData.SharePopupDistance)
                         {
                             BestResultScreen.isTopScore = false;
                             Messenger.Broadcast(GameEvents.ShowScreen, ScreensUI.BestResultScreen);
                             BestResultScreen.BeginFadeBack();
                         }
-                        else if ((int)_hero.Stat.Coin >= 10 && CheckInternet.IsConnectedToInternet && ADManager.IsAdAvailable(ADManager.ADType.RewardedVideo))
+                        else if ((int)_hero.Stat.Coin >= BalanceData.DoubleCoinsNeed && CheckInternet.IsConnectedToInternet && ADManager.IsAdAvailable(ADManager.ADType.RewardedVideo))
                         {
 							Debug.Log("#########################2");
                             DoubleCoinsScreen.Coins = (int)_hero.Stat.Coin;
@@ -425,7 +425,7 @@ public class HeroBody : MonoBehaviour
         {
             otherCollider.enabled = false;
             otherCollider.gameObject.GetComponent<Bonus3D>().Disapear();
-            _hero.OnHeroCollisionShield(3);
+            _hero.OnHeroCollisionShield(BalanceData.DurationShield);
         }
     }
 

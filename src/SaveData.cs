@@ -133,11 +133,11 @@ public class SaveData : IData
         _coins = 0;
         _bestDistance = 0;
 
-        _soundsAndMusic = 0;
+        _soundsAndMusic = (int)AudioManager.SoundsStatus.SoundsAndMusic;
 
-        _upDownButtonsAnchore = 0.5f;
+        _upDownButtonsAnchore = HeroInputDetector.UpAndDownButtonsAnchor;
 
-        _controlType = 4;
+        _controlType = (int)HeroInputDetector.ControlType.Gamepad;
 
         _currentHero = 0;
         _countQuickStart = 0;
