@@ -28,9 +28,7 @@ public class FPS : MonoBehaviour
         if (timeleft <= 0.0)
         {
             var fps = (int)(accum / frames);
-            var _format = string.Format("FPS {0}", fps);
-
-            TextField.text = _format;
+            TextField.text = string.Format("FPS {0}", fps);
             // Below 10 is red, from 10 to 29 is yellow, and 30 or above is green.
             if (fps < 10)
                 TextField.color = Color.red;

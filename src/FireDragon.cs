@@ -7,10 +7,10 @@ public class FireDragon : MonoBehaviour
 
 	private void OnEnable()
 	{
-		Animator component = GetComponent<Animator>();
+		Animator animator = GetComponent<Animator>();
 		// Hands the particle systems to every DragonFireBehaviour on the animator, which can only
 		// reach them this way.
-		foreach (DragonFireBehaviour fireBehaviour in component.GetBehaviours<DragonFireBehaviour>())
+		foreach (DragonFireBehaviour fireBehaviour in animator.GetBehaviours<DragonFireBehaviour>())
 		{
 			fireBehaviour.PsFire = psFire;
 			fireBehaviour.PsSmoke = psSmoke;

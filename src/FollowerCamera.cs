@@ -58,7 +58,7 @@ public class FollowerCamera : MonoBehaviour
 		if (duration <= 0.0f || _isShake && duration < _shakeDuration)
 			return;
 		_isShake = true;
-		_shakeStartTime = duration;
+		_shakeTotalDuration = duration;
 		_shakeDuration = duration;
 	}
 
@@ -123,10 +123,10 @@ public class FollowerCamera : MonoBehaviour
 	{
 		get
 		{
-			float num = _shakeDuration / _shakeStartTime * 2f;
-			if (num > 1.0f)
-				num = 2f - num;
-			return num;
+			float shakeFactor = _shakeDuration / _shakeTotalDuration * 2f;
+			if (shakeFactor > 1.0f)
+				shakeFactor = 2f - shakeFactor;
+			return shakeFactor;
 		}
 	}
 
@@ -135,7 +135,7 @@ public class FollowerCamera : MonoBehaviour
 	private bool _isShake;
 	private float _shakeDuration;
 	private float _shakeAmount;
-	private float _shakeStartTime;
+	private float _shakeTotalDuration;
 	private bool _isChangeViewRoads;
 	private float _changeViewTime;
 	private float _changeViewJumpDuration;

@@ -22,8 +22,7 @@ public class GraphicsQualityScreen : GameScreen
     public override void WhenCloseScreen()
     {
         base.WhenCloseScreen();
-        var d = SimpleSingelton<SaveDataFile>.Instance.Data;
-        d.Quality = optimization.Quality;
+        SimpleSingelton<SaveDataFile>.Instance.Data.Quality = optimization.Quality;
         SimpleSingelton<SaveDataFile>.Instance.Save();
     }
 }

@@ -135,11 +135,11 @@ public class GravityLottery : MonoBehaviour
         // New heroes are forced during the first two spins (count 0 or 1), or after more than
         // three owned heroes in a row, but not once every hero is owned. For example, spin count 5
         // with bad sequence 4 forces a new hero.
-        var frameAgoLimit = stat.LotterySpinCount < BalanceData.LotterySpinCountForNewHero;
-        frameAgoLimit |= stat.LotteryBadTrySequence > BalanceData.LotteryBadTrySequenceForNewHero;
-        frameAgoLimit &= !(saveData.CountBoughtHeroes == knockDownHeroesCount);
+        var isForceNewHero = stat.LotterySpinCount < BalanceData.LotterySpinCountForNewHero;
+        isForceNewHero |= stat.LotteryBadTrySequence > BalanceData.LotteryBadTrySequenceForNewHero;
+        isForceNewHero &= !(saveData.CountBoughtHeroes == knockDownHeroesCount);
 
-        if(frameAgoLimit) // if remain afon 2 times, user will knowk down cool animal for sure
+        if(isForceNewHero) // if remain afon 2 times, user will knowk down cool animal for sure
         {
             do
             {

@@ -56,10 +56,10 @@ public class HelpIcon : MonoBehaviour, ILifeCycle
         // activated.
         SetAlpha(0f);
         gameObject.SetActive(true);
-        StartCoroutine(AnimateBullets(waitTime, isStartWait));
+        StartCoroutine(AnimateBlink(waitTime, isStartWait));
     }
 
-    private IEnumerator AnimateBullets (float waitTime, bool isStartWait) {
+    private IEnumerator AnimateBlink (float waitTime, bool isStartWait) {
         if (isStartWait)
             yield return new WaitForSeconds(waitTime / 3f);
 
@@ -69,7 +69,7 @@ public class HelpIcon : MonoBehaviour, ILifeCycle
         // ends the loop.
         for (var i = 0f; i <= 1f; i += StepEasing)
         {
-            _easing = Utils.Easing.EaseIn((double)i, Utils.EasingType.Sine);
+            _easing = Utils.Easing.EaseIn(i, Utils.EasingType.Sine);
             SetAlpha(_easing * _startAlpha);
             // Scale grows from 0.8 to 1.0 as alpha rises.
             _scale.x = _scale.y = _scale.z = _easing * 0.2f + 0.8f;
@@ -81,7 +81,7 @@ public class HelpIcon : MonoBehaviour, ILifeCycle
 
         for (var i = 0f; i <= 1f; i += StepEasing)
         {
-            _easing = Utils.Easing.EaseOut((double)i, Utils.EasingType.Sine);
+            _easing = Utils.Easing.EaseOut(i, Utils.EasingType.Sine);
             // Scale shrinks from 1.0 back to 0.8 while fading out.
             _scale.x = _scale.y = _scale.z = 1f - _easing * 0.2f;
             _rectTrans.localScale = _scale;

@@ -41,7 +41,7 @@ public class Hero : MonoBehaviour
 		Messenger.AddListener<int>("OnChangeCountRoads", new Callback<int>(OnChangeCountRoads));
 		Messenger.AddListener("ShieldFinish", new Callback(onShieldFinish));
 		Messenger.AddListener("OnHitFire", new Callback(onHitFire));
-		NoNoNo();
+		ResetHeroDieMutex();
 	}
 
 	public IEnumerator Setup(HeroSetupInfo heroSetupInfo)
@@ -235,7 +235,7 @@ public class Hero : MonoBehaviour
 
 	public void OnHeroGotoNewTargetY(float _newTargetY) => _heroBody.TargetRoadY = _newTargetY;
 
-	public void NoNoNo() => heroDieMutex = false;
+	public void ResetHeroDieMutex() => heroDieMutex = false;
 
 	[SerializeField] private HeroesCollection _heroesCollection;
 	[SerializeField] private HeroesCollectionFractured _heroesFractured;

@@ -405,9 +405,9 @@ public class HeroInputDetector : MonoBehaviour
         Messenger.Broadcast(GameEvents.OnHitFire);
     }
 
-    private void Move(int directionX)
+    private void Move(int directionY)
     {
         AudioManager.Instance.Sounds.Turning.Play(false);
-        Messenger.Broadcast(GameEvents.OnHitMove, directionX);
+        Messenger.Broadcast(GameEvents.OnHitMove, directionY);
     }
 }

@@ -87,19 +87,19 @@ public class HeroMover : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    private void OnMoveFollowTouch(Vector3 mousePos)
+    private void OnMoveFollowTouch(Vector3 touchPos)
     {
         // ScreenToWorldPoint needs the camera-to-plane distance in z; this maps the touch onto the
         // z = 0 plane when the camera looks along +z.
-        mousePos.z = -_cameraMain.transform.position.z;
-        _posFollowTouch = _cameraMain.ScreenToWorldPoint(mousePos);
+        touchPos.z = -_cameraMain.transform.position.z;
+        _posFollowTouch = _cameraMain.ScreenToWorldPoint(touchPos);
 
-        float tempPosBlock;
+        float roadY;
         float Y_Min;
         float Y_Max;
 
-        // This holds the last index, not the count: 2 for three roads.
-        int countRoads = _AllRoadsY.Length - 1;
+        // The last road index: 2 for three roads.
+        int lastRoadId = _AllRoadsY.Length - 1;
         bool isInRoad = false;
         int i;
 
@@ -108,7 +108,7 @@ public class HeroMover : MonoBehaviour
         if (IsLinkedTouch)
         {
             Y_Min = _AllRoadsY[0] - RadiusRoad;
-            Y_Max = _AllRoadsY[countRoads] + RadiusRoad;
+            Y_Max = _AllRoadsY[lastRoadId] + RadiusRoad;
 
             _posFollowTouch.y = Y_Min > _posFollowTouch.y ? Y_Min : _posFollowTouch.y;
             _posFollowTouch.y = Y_Max < _posFollowTouch.y ? Y_Max : _posFollowTouch.y;
@@ -117,17 +117,17 @@ public class HeroMover : MonoBehaviour
         }
         else
         {
-            for (i = 0; i <= countRoads; i++)
+            for (i = 0; i <= lastRoadId; i++)
             {
-                tempPosBlock = _AllRoadsY[i];
-                Y_Min = tempPosBlock - RadiusRoad;
-                Y_Max = tempPosBlock + RadiusRoad;
+                roadY = _AllRoadsY[i];
+                Y_Min = roadY - RadiusRoad;
+                Y_Max = roadY + RadiusRoad;
 
                 // Each band is (centre - 0.5, centre + 0.5]; the first band also takes everything
                 // below it and the last everything above, so any touch picks a road.
                 isInRoad |= (Y_Min < _posFollowTouch.y) && (_posFollowTouch.y <= Y_Max);
                 isInRoad |= (i == 0) && (_posFollowTouch.y <= Y_Max);
-                isInRoad |= (i == countRoads) && (Y_Min < _posFollowTouch.y);
+                isInRoad |= (i == lastRoadId) && (Y_Min < _posFollowTouch.y);
 
                 if (isInRoad)
                 {

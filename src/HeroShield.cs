@@ -113,10 +113,9 @@ public class HeroShield : MonoBehaviour
     {
         if (otherCollider.tag == "Cube3D")
         {
-            Vector3 tempCub = otherCollider.transform.position;
             // Only cubes at or ahead of the shield's x are destroyed; cubes already behind it are
             // left alone.
-            if (tempCub.x >= transform.position.x)
+            if (otherCollider.transform.position.x >= transform.position.x)
             {
                 otherCollider.gameObject.GetComponent<Cube3D>().ShieldExplosion(transform.position);
             }
