@@ -64,7 +64,7 @@ public class HeroView : BasePoolUnit3D
     /// </summary>
     protected static Material FindMaterial(Transform trans)
     {
-        Material temp;
+        Material childMaterial;
         int i = 0;
         for (; i < trans.childCount; i++)
         {
@@ -72,10 +72,10 @@ public class HeroView : BasePoolUnit3D
             {
                 return trans.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>().sharedMaterial;
             }
-            temp = FindMaterial(trans.GetChild(i));
-            if (temp != null)
+            childMaterial = FindMaterial(trans.GetChild(i));
+            if (childMaterial != null)
             {
-                return temp;
+                return childMaterial;
             }
         }
         return null;

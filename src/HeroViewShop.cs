@@ -55,7 +55,7 @@ public class HeroViewShop : MonoBehaviour
 
     protected static Material FindMaterial(Transform trans)
     {
-        Material temp = null;
+        Material childMaterial = null;
         int i = 0;
         for (; i < trans.childCount; i++)
         {
@@ -63,10 +63,10 @@ public class HeroViewShop : MonoBehaviour
             {
                 return trans.GetChild(i).gameObject.GetComponent<SkinnedMeshRenderer>().sharedMaterial;
             }
-            temp = FindMaterial(trans.GetChild(i));
-            if (temp != null)
+            childMaterial = FindMaterial(trans.GetChild(i));
+            if (childMaterial != null)
             {
-                return temp;
+                return childMaterial;
             }
         }
         return null;

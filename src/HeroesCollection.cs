@@ -56,18 +56,16 @@ public class HeroesCollection : MonoBehaviour
     {
         for (int i = 0; i < _tableHeroes.Length; i++)
         {
-            BasePoolUnit3D temp = _tableHeroes[i].GetComponent<BasePoolUnit3D>();
-            temp.ReturnToPool();
+            _tableHeroes[i].GetComponent<BasePoolUnit3D>().ReturnToPool();
         }
         yield return null;
     }
 
     private void InstantiateHero(int i)
     {
-        GameObject temp = Instantiate(PrefabHeroes[i]);
-        _tableHeroes[i] = temp;
-        BasePoolUnit3D tempPool = temp.GetComponent<BasePoolUnit3D>();
-        tempPool.StartSaveInPool(transform);
+        GameObject hero = Instantiate(PrefabHeroes[i]);
+        _tableHeroes[i] = hero;
+        hero.GetComponent<BasePoolUnit3D>().StartSaveInPool(transform);
     }
 
     public GameObject GetCurrentHero()

@@ -21,17 +21,17 @@ public class HierarchyController
     /// </summary>
     public SegmentInfo GetSegment()
     {
-        var s = GameObject.FindObjectOfType<SegmentElement>();
+        var segmentElement = GameObject.FindObjectOfType<SegmentElement>();
         SegmentInfo result=new SegmentInfo();
-        if (s == null) 
+        if (segmentElement == null) 
         {
             result.Length = 0;
             return result;
         }
-        result.CountRoads = s.CountRoads;
-        result.Difficulty = s.Difficulty;
-        result.Mode = s.Mode;
-        result.Length = s.Length;
+        result.CountRoads = segmentElement.CountRoads;
+        result.Difficulty = segmentElement.Difficulty;
+        result.Mode = segmentElement.Mode;
+        result.Length = segmentElement.Length;
         return result;
     }
 

@@ -42,9 +42,9 @@ public class LittleHero3D : MonoBehaviour
         gameObject.GetComponent<MeshRenderer>().sharedMaterial = disolveMaterial;
         // A new particle instance is created on every call and never removed here, so repeated
         // calls add up.
-        GameObject temp = Instantiate(disolveParticles);
-        temp.transform.SetParent(gameObject.transform);
-        temp.transform.localPosition = Vector3.zero;
+        GameObject particles = Instantiate(disolveParticles);
+        particles.transform.SetParent(gameObject.transform);
+        particles.transform.localPosition = Vector3.zero;
     }
 
     /// <summary>

@@ -22,11 +22,11 @@ public class LoadingEffect : MonoBehaviour, ILifeCycle
     /// </summary>
     private void Update()
     {
-        var raz = Time.frameCount * TimeScale;
-        raz = (int)Math.Round(raz);
-        raz = (float)(raz % 8);
-        raz *= -45; // 360/8 == 45
-        _rotation.z = raz;
+        var angle = Time.frameCount * TimeScale;
+        angle = (int)Math.Round(angle);
+        angle = angle % 8;
+        angle *= -45; // 360/8 == 45
+        _rotation.z = angle;
         _rectTrans.localEulerAngles = _rotation;
     }
 

@@ -8,14 +8,14 @@ public class LoadingScreen : GameScreen {
 	public Text version;
 
 	private Texture2D texTittle;
-	private Sprite spr;
+	private Sprite _originalSprite;
 
 	public override void Init ()
 	{
 		base.Init();
 		// Keeps the original sprite so RemoveTextureTittleScreen can put it back once the loaded
 		// texture is destroyed.
-		spr = tittleImg.sprite;
+		_originalSprite = tittleImg.sprite;
 		version.text = "1.3.1";
 		version.enabled = true;
 		loading.SetActive (true);
@@ -52,7 +52,7 @@ public class LoadingScreen : GameScreen {
 		// The sprite rect is fixed at 1363x768 and has to lie inside the decoded image.
 		Rect rectTex = new Rect (new Vector2 (0, 0), new Vector2 (1363f, 768f));
 		Vector2 pivatPoint = new Vector2 (0.5f, 0.5f);
-		TextAsset bytes = Resources.Load<TextAsset> (path);
+		TextAsset imageAsset = Resources.Load<TextAsset> (path);
 
 		// Destroys any earlier texture before creating a new one, so repeated loads do not leak
 		// textures.
@@ -62,7 +62,7 @@ public class LoadingScreen : GameScreen {
 		}
 
 		texTittle = new Texture2D ((int)rectTex.width, (int)rectTex.height, TextureFormat.RGB24, false);
-		texTittle.LoadImage (bytes.bytes);
+		texTittle.LoadImage (imageAsset.bytes);
 		tittleImg.sprite = Sprite.Create (texTittle, rectTex, pivatPoint);
 	}
 
@@ -72,7 +72,7 @@ public class LoadingScreen : GameScreen {
 	/// </summary>
 	void RemoveTextureTittleScreen()
 	{
-		tittleImg.sprite = spr;
+		tittleImg.sprite = _originalSprite;
 		tittleImg.color = Color.black;
 		Destroy (texTittle);
 		texTittle = null;

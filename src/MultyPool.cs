@@ -22,11 +22,11 @@ public class MultyPool : MonoBehaviour, IInitCorotin
     [SerializeField] private GameObject[] _prefabs;
     [SerializeField] private int _size = 10;
 
-    private Queue<ObjectFromMultyPool> objs;
+    private Queue<ObjectFromMultyPool> _units;
 
     public void Init()
     {
-        objs = new Queue<ObjectFromMultyPool>(_size);
+        _units = new Queue<ObjectFromMultyPool>(_size);
         for (int i = 0; i < _size; i++)
         {
             InstantiateUnit(i);
@@ -35,9 +35,9 @@ public class MultyPool : MonoBehaviour, IInitCorotin
 
     public ObjectFromMultyPool GetUnit()
     {
-        ObjectFromMultyPool temp = objs.Dequeue();
-        objs.Enqueue(temp);
-        return temp;
+        ObjectFromMultyPool unit = _units.Dequeue();
+        _units.Enqueue(unit);
+        return unit;
     }
 
     private void InstantiateUnit(int index)
@@ -45,9 +45,7 @@ public class MultyPool : MonoBehaviour, IInitCorotin
         // Prefabs are cycled by index, so with 3 prefabs and a size of 10 the first prefab gets 4
         // instances.
         GameObject unit = Instantiate(_prefabs[index % _prefabs.Length]);
-        BasePoolUnit3D unitCubPool = unit.GetComponent<BasePoolUnit3D>();
-        unitCubPool.StartSaveInPool(transform);
-        ObjectFromMultyPool objOfPool = new ObjectFromMultyPool(unit);
-        objs.Enqueue(objOfPool);
+        unit.GetComponent<BasePoolUnit3D>().StartSaveInPool(transform);
+        _units.Enqueue(new ObjectFromMultyPool(unit));
     }
 }

@@ -29,7 +29,6 @@ public class Pool : MonoBehaviour, IInitCorotin
     private void InstantiateUnit()
     {
         GameObject unit = Instantiate(_prefab);
-        BasePoolUnit3D unitPool = unit.GetComponent<BasePoolUnit3D>();
-        unitPool.StartSaveInPool(transform);
+        unit.GetComponent<BasePoolUnit3D>().StartSaveInPool(transform);
     }
 }

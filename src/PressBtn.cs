@@ -26,11 +26,11 @@ public class PressBtn : MonoBehaviour, ILifeCycle
     /// Anchors are fractions of the screen rect, e.g. (0.165, 0.25) is 16.5% across and a quarter
     /// up.
     /// </summary>
-    protected void SetPositionFromAnchor(Vector2 _startPos)
+    protected void SetPositionFromAnchor(Vector2 anchor)
     {
         var pos = _rectTrans.localPosition;
-        pos.x = _startPos.x * ScreensUI.ScreenRect.width + ScreensUI.ScreenRect.x;
-        pos.y = _startPos.y * ScreensUI.ScreenRect.height + ScreensUI.ScreenRect.y;
+        pos.x = anchor.x * ScreensUI.ScreenRect.width + ScreensUI.ScreenRect.x;
+        pos.y = anchor.y * ScreensUI.ScreenRect.height + ScreensUI.ScreenRect.y;
         _rectTrans.localPosition = pos;
     }
 

@@ -22,8 +22,7 @@ public class Projectile3D : BasePoolUnit3D
     /// </summary>
     private void Awake()
     {
-        var body = gameObject.GetComponent<Rigidbody>();
-        body.detectCollisions = false;
+        gameObject.GetComponent<Rigidbody>().detectCollisions = false;
     }
 
     protected override void WhenOnEnable()

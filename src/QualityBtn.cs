@@ -30,15 +30,15 @@ public class QualityBtn : MonoBehaviour
 
     public void OnClickBtn()
     {
-        int val = (int)optimization.Quality;
-        val++;
+        int nextLevel = (int)optimization.Quality;
+        nextLevel++;
         // Wraps past the last enum value. For example, with three levels, 2 becomes 3, which
         // resets to 0.
-        if (val >= qualityCount)
+        if (nextLevel >= qualityCount)
         {
-            val = 0;
+            nextLevel = 0;
         }
-        optimization.Quality = (Optimization.QualityGraphicsLevel)val;
+        optimization.Quality = (Optimization.QualityGraphicsLevel)nextLevel;
         txt.text = TextDecorator.Decorate(optimization.Quality.ToString(), false);
     }
 }

@@ -92,9 +92,9 @@ public class RecordGameObject : MonoBehaviour
             _replayAvailable = value;
             // Shows or hides every last-record button to match availability. This setter does not
             // call RefreshButtonsState.
-            foreach (Button but in _displayLastRecButtons)
+            foreach (Button button in _displayLastRecButtons)
             {
-                but.gameObject.SetActive(value);
+                button.gameObject.SetActive(value);
             }
         }
     }
@@ -162,9 +162,9 @@ public class RecordGameObject : MonoBehaviour
             {
                 btn.gameObject.SetActive(false);
             }
-            foreach (var but in _displayLastRecButtons)
+            foreach (var button in _displayLastRecButtons)
             {
-                but.gameObject.SetActive(false);
+                button.gameObject.SetActive(false);
             }
             return;
         }
@@ -189,9 +189,9 @@ public class RecordGameObject : MonoBehaviour
 
     IEnumerator StartReplayWithDelay()
     {
-        foreach (var but in _recButtons)
+        foreach (var button in _recButtons)
         {
-            but.gameObject.SetActive(true);
+            button.gameObject.SetActive(true);
         }
         // The record buttons stay visible during this wait, before the option decides whether they
         // remain.
@@ -214,9 +214,9 @@ public class RecordGameObject : MonoBehaviour
         else
         {
             // A Disable choice hides the record buttons that were shown before the wait.
-            foreach (var but in _recButtons)
+            foreach (var button in _recButtons)
             {
-                but.gameObject.SetActive(false);
+                button.gameObject.SetActive(false);
             }
         }
 
@@ -264,9 +264,9 @@ public class RecordGameObject : MonoBehaviour
                     selectedOption = RecordOption.Disable;
                     ReplayAvailable = false;
                 }
-                foreach (var but in _recButtons)
+                foreach (var button in _recButtons)
                 {
-                    but.gameObject.SetActive(false);
+                    button.gameObject.SetActive(false);
                 }
                 break;
             case CZReplayBinding.EventState.Will:

@@ -173,11 +173,11 @@ public class RetryScreen : GameScreen
             var state = animator.GetCurrentAnimatorStateInfo(0);
             if (state.shortNameHash != CloseStateHash)
             {
-                var btnRetry = playBtn.retryBtnAnimator.GetCurrentAnimatorStateInfo(0);
-                if (btnRetry.shortNameHash != BtnRetryCloseStateHash)
+                var retryState = playBtn.retryBtnAnimator.GetCurrentAnimatorStateInfo(0);
+                if (retryState.shortNameHash != BtnRetryCloseStateHash)
                 {
-                    var btnQuick = playBtn.quickBtnAnimator.GetCurrentAnimatorStateInfo(0);
-                    if (btnQuick.shortNameHash != BtnQuickCloseStateHash)
+                    var quickState = playBtn.quickBtnAnimator.GetCurrentAnimatorStateInfo(0);
+                    if (quickState.shortNameHash != BtnQuickCloseStateHash)
                     {
                         // Polls once per frame. If the animators never reach those states, the
                         // loop never ends.
