@@ -90,7 +90,7 @@ public class SegmentMaker : MonoBehaviour
     /// </summary>
     private void BuildingLevel()
     {
-        bool isBadUnit = true;
+        bool isMakeUnit = true;
 
         while (_isNeedNextUnit)
         {
@@ -112,8 +112,8 @@ public class SegmentMaker : MonoBehaviour
                 }
             }
 
-            UnitSegmentInfo tempUnitSegment = _currentSegmentWithCard.SegmentData.Units[_indexUnit];
-            _isNeedNextUnit = (tempUnitSegment.Position.x + _offsetSegmentX) <= _currentMakePositionX;
+            UnitSegmentInfo unitInfo = _currentSegmentWithCard.SegmentData.Units[_indexUnit];
+            _isNeedNextUnit = (unitInfo.Position.x + _offsetSegmentX) <= _currentMakePositionX;
             if (_isNeedNextUnit)
             {
                 if (_isJump)
@@ -125,48 +125,48 @@ public class SegmentMaker : MonoBehaviour
                 }
                 // Writes into the stored unit data; if UnitSegmentInfo is a class, a reused
                 // segment moves further on each pass.
-                tempUnitSegment.Position.x += _offsetSegmentX;
+                unitInfo.Position.x += _offsetSegmentX;
                 if (_currentSegmentWithCard.SegmentData.Segment.Mode != SegmentInfo.ModeSegmentType.Relax)
                 {
-                    switch (tempUnitSegment.UnitType)
+                    switch (unitInfo.UnitType)
                     {
                         case UnitSegmentInfo.UnitSegmentType.Coin:
                             // Card values act as probabilities from 0 to 1; fireballs and shields
                             // also need their wait time passed since the last one spawned.
-                            isBadUnit = _currentSegmentWithCard.Card.Coins >= UnityEngine.Random.value;
+                            isMakeUnit = _currentSegmentWithCard.Card.Coins >= UnityEngine.Random.value;
                             break;
 
                         case UnitSegmentInfo.UnitSegmentType.Bullets:
-                            isBadUnit = _currentSegmentWithCard.Card.Fireball >= UnityEngine.Random.value;
-                            isBadUnit &= _lastTimeMakeFireball + _currentSegmentWithCard.Card.FireballWait < Time.time;
-                            if (isBadUnit)
+                            isMakeUnit = _currentSegmentWithCard.Card.Fireball >= UnityEngine.Random.value;
+                            isMakeUnit &= _lastTimeMakeFireball + _currentSegmentWithCard.Card.FireballWait < Time.time;
+                            if (isMakeUnit)
                             {
                                 _lastTimeMakeFireball = Time.time;
                             }
                             break;
 
                         case UnitSegmentInfo.UnitSegmentType.Shield:
-                            isBadUnit = _currentSegmentWithCard.Card.Shield >= UnityEngine.Random.value;
-                            isBadUnit &= _lastTimeMakeShield + _currentSegmentWithCard.Card.ShieldWait < Time.time;
-                            if (isBadUnit)
+                            isMakeUnit = _currentSegmentWithCard.Card.Shield >= UnityEngine.Random.value;
+                            isMakeUnit &= _lastTimeMakeShield + _currentSegmentWithCard.Card.ShieldWait < Time.time;
+                            if (isMakeUnit)
                             {
                                 _lastTimeMakeShield = Time.time;
                             }
                             break;
 
                         default:
-                            isBadUnit = true;
+                            isMakeUnit = true;
                             break;
                     }
                 }
                 else
                 {
                     // Relax segments spawn every unit and skip the probability rolls.
-                    isBadUnit = true;
+                    isMakeUnit = true;
                 }
-                if (isBadUnit)
+                if (isMakeUnit)
                 {
-                    _spawner.MakeSegmentUnit(tempUnitSegment);
+                    _spawner.MakeSegmentUnit(unitInfo);
                 }
                 _indexUnit++;
                 if (_heroBody.IsQuickStart)

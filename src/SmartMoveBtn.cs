@@ -52,7 +52,7 @@ public class SmartMoveBtn : PressBtn
 
         for (var i = 0f; i <= TimeMove; i += Time.deltaTime)
         {
-            locPos.y = startPosY + deltaPosY * (float)Easing.EaseInOut(i / TimeMove, EasingType.Sine);
+            locPos.y = startPosY + deltaPosY * Easing.EaseInOut(i / TimeMove, EasingType.Sine);
             _rectTrans.localPosition = locPos;
             yield return null;
         }

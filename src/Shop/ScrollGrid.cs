@@ -90,7 +90,7 @@ namespace Shop
 
 		private ScrollGridCell InstantinateCellAtIndex(int i)
 		{
-			GameObject element = (GameObject)Instantiate(_contentElementTransform.gameObject);
+			GameObject element = Instantiate(_contentElementTransform.gameObject);
 			RectTransform elementTransform = element.GetComponent<RectTransform>();
 			// SetParent keeps the world transform by default, so local scale is reset to one
 			// afterwards.
@@ -102,7 +102,7 @@ namespace Shop
 			elementTransform.pivot = Vector2.zero;
 			element.transform.localScale = Vector3.one;
 			elementTransform.anchoredPosition = new Vector2(_contentElementSize.Width * i, 0);
-			elementTransform.sizeDelta = new Vector2(_contentElementSize.Width, (float)_contentElementSize.Height);
+			elementTransform.sizeDelta = new Vector2(_contentElementSize.Width, _contentElementSize.Height);
 
 			return element.GetComponent<ScrollGridCell>();
 		}
@@ -168,7 +168,7 @@ namespace Shop
 					first++;
 			}
 			_selectedElement = Clamp (first, 0, _model.Count -1);
-			return ((float)_selectedElement) * step;
+			return _selectedElement * step;
 		}
 
 		int Clamp (int value, int min, int max)
@@ -196,7 +196,6 @@ namespace Shop
 			float currentOffset = _scrollRect.horizontalNormalizedPosition;
 
 			float nextOffset = RoundWithStep (currentOffset, percentPerElement, isKinetic ? 0 : 0);
-			float nextTime = time;
 			// The highlight and ScrolledToItem fire as soon as the target is known, before the
 			// easing movement.
 			HighlightSelected ();
@@ -205,7 +204,7 @@ namespace Shop
 			{
 				// Lerps from the current position each frame, so the motion eases out toward
 				// nextOffset over `time` seconds.
-				_scrollRect.horizontalNormalizedPosition = Mathf.Lerp(_scrollRect.horizontalNormalizedPosition, nextOffset, (elapsedTime / nextTime));
+				_scrollRect.horizontalNormalizedPosition = Mathf.Lerp(_scrollRect.horizontalNormalizedPosition, nextOffset, (elapsedTime / time));
 				elapsedTime += Time.deltaTime;
 				yield return wait;
 			}

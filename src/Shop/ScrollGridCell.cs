@@ -110,11 +110,11 @@ namespace Shop
             // SetParent keeps the world transform by default, so local position and scale are
             // saved first and restored to keep the hero's offset inside the container.
             Vector3 pos = _data.Hero.transform.localPosition;
-            GameObject obj = _data.Hero;
-            Vector3 scala = obj.transform.localScale;
-			obj.transform.SetParent(_heroContainer.transform);
-            obj.transform.localPosition = pos;
-            obj.transform.localScale = scala;
+            GameObject hero = _data.Hero;
+            Vector3 scala = hero.transform.localScale;
+			hero.transform.SetParent(_heroContainer.transform);
+            hero.transform.localPosition = pos;
+            hero.transform.localScale = scala;
 
             // Passes 0 for bought heroes and 1 otherwise.
             _data.HeroViewShop.Shadow( _data.IsBought ? 0 : 1);

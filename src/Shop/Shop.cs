@@ -98,8 +98,8 @@ namespace Shop
                 if (IsIAPInited)
                     return;
                 
-                int ad;
-                _scrollGrid.Model = GenerateModel(items, out ad);
+                int availableHeroesCount;
+                _scrollGrid.Model = GenerateModel(items, out availableHeroesCount);
 
                 if (!IsInited)
                     InitCells(items);
@@ -129,13 +129,13 @@ namespace Shop
 
             foreach (var item in items)
             {
-                var iInfo = GetInfoForItemWithID(item.ItemID);
+                var itemInfo = GetInfoForItemWithID(item.ItemID);
 
-                if (iInfo != null)
+                if (itemInfo != null)
                 {
                     var hasHero = _saveData.isHeroBoughtAt(item.ItemID);
 
-                    itemsModel.Add(new ScrollGridCell.Model(iInfo, item));
+                    itemsModel.Add(new ScrollGridCell.Model(itemInfo, item));
                     if (hasHero)
                         availableHeroesCount++;
 

@@ -121,7 +121,7 @@ namespace SocialServices
 		private void PostDataToLeaderboards (AttemptStatInfo stat)
 		{
 			// The fractional part of distance is dropped before it is posted as a score.
-			ReportLeaderboardScore ((long)(int)stat.Distance, LeaderboardName.Distance);
+			ReportLeaderboardScore ((int)stat.Distance, LeaderboardName.Distance);
 		}
 
 		private void UpdateAchievementStats (AttemptStatInfo stat)
